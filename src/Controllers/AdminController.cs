@@ -1,0 +1,1050 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Data.Entity;
+using Test_MVC.Models;
+using System.Data;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+using System.Web.Script.Serialization;
+
+namespace Test_MVC.Controllers
+{
+    public class AdminController : Controller
+    {
+        IAdmin vasrepo;
+
+        public AdminController(Admin repo)
+        {
+            this.vasrepo = repo;
+        }
+
+        public ActionResult Index()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+            return View();
+        }
+
+        public ActionResult Comments()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+            return View();
+        }
+
+        public ActionResult Replies(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            ViewBag.ID = id;
+            return View();
+        }
+        #region Tables
+
+        public ActionResult TeacherTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult StudentTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult ParentTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult DeleteClass(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteClass(id);
+            return RedirectToAction("ClassTable");
+        }
+
+        public ActionResult DeleteComment(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteComment(id);
+            return RedirectToAction("Comments");
+        }
+
+        public ActionResult DeleteReply(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteReply(id);
+            return RedirectToAction("Replies");
+        }
+
+        public ActionResult DeleteStudent(int id, int stc)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            db context = new db();
+            STCStudents s = context.STCStudents.First(x => x.STCStudentId == id);
+            context.STCStudents.Remove(s);
+            context.SaveChanges();
+            return RedirectToAction("Students/"+stc,"Admin");
+        }
+        public ActionResult Students(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            ViewBag.STCID = id;
+            return View();
+        }
+
+        public ActionResult DeleteStudentTeacherClass(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteSTC(id);
+            return RedirectToAction("Detail_Of_StudentTeacherClass");
+        }
+
+        public ActionResult DeleteUser(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteUser(id);
+            return RedirectToAction("");
+        }
+
+        public ActionResult DeleteSubject(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteSubject(id);
+            db context = new db();
+            return RedirectToAction("Detail_Of_Class/" + context.SubjectClass.First(x => x.Subject_Id == id).Class_Id);
+        }
+
+        public ActionResult DeleteChapter(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteChapter(id);
+            db context = new db();
+            return RedirectToAction("Detail_Of_Subject/" + context.Chapter.Find(id).SubjectClass.Subject_Id);
+        }
+
+        public ActionResult DeleteMainTopic(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteMainTopic(id);
+            db context = new db();
+            return RedirectToAction("Detail_Of_Chapter/" + context.MainTopic.Find(id).Chapter_Id);
+        }
+
+        public ActionResult DeleteLecture(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.DeleteLecture(id);
+            db context = new db();
+            return RedirectToAction("Detail_Of_MainTopic/" + context.Lecture.Find(id).MainTopic_Id);
+        }
+
+        public JsonResult CheckClassName(string Name)
+        {
+            string sname = Name;
+            var check = vasrepo.checkClassAvailability(sname);
+            if (check)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false,JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult CheckSubjectName(string Subject,string Class_Name)
+        {
+            string subject = Subject;
+            var check = vasrepo.checkSubjectAvailability(subject, Class_Name);
+            if (check)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult CheckChapterName(string Name,string Subject_Name,string Class_Name)
+        {
+            string chapter = Name;
+            var check = vasrepo.checkChapterAvailability(chapter, Subject_Name, Class_Name);
+            if (check)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult CheckMainTopicName(string Name,string Chapter_Name, string Subject_Name, string Class_Name)
+        {
+            string main = Name;
+            var check = vasrepo.checkMainTopicAvailability(main,Chapter_Name,Subject_Name,Class_Name);
+            if (check)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult CheckLectureName(string Name,string MainTopic_Name, string Chapter_Name, string Subject_Name, string Class_Name)
+        {
+            string lecture = Name;
+            var check = vasrepo.checkLectureAvailability(lecture, MainTopic_Name, Chapter_Name, Subject_Name, Class_Name);
+            if (check)
+                return Json(true, JsonRequestBehavior.AllowGet);
+            else
+                return Json(false, JsonRequestBehavior.AllowGet);
+        }
+
+        public JsonResult getSubjectName(string Name)
+        {
+            var list = vasrepo.getSubject(Name);
+            string data = "<select id=\"SubjectSelector\"name=\"SubjectName\" >";
+            foreach (Subject sub in list)
+            {
+                data += "<option onclick=\"ChapterSelect(" + sub.SubjectId + ")\">" + sub.Name + "</option>";
+            }
+            data += "</select>";
+            return Json(new { html = data });
+        }
+
+        public JsonResult getChapterName(string Name,int ID)
+        {
+            int clasId = getId(Name);
+            db context = new db();
+            var list = context.SubjectClass.First(x=>x.Class_Id==clasId && x.Subject_Id==ID);
+            string data = "<select id=\"ChapterSelector\"name=\"ChapterName\" >";
+            foreach (Chapter ch in list.Chapter)
+            {
+                data += "<option onclick=\"MainTopicSelect(" + ch.ChapterId + ")\">" + ch.Name + "</option>";
+            }
+            data += "</select>";
+            return Json(new { html = data });
+        }
+
+        public JsonResult getMainTopic(int ID)
+        {
+            var list = vasrepo.getChapterDetail(ID);
+            string data = "<select id=\"MainTopicSelector\"name=\"MainTopicName\" >";
+            foreach (MainTopic m in list.MainTopic)
+            {
+                data += "<option>" + m.Name + "</option>";
+            }
+            data += "</select>";
+            return Json(new { html = data });
+        }
+        #endregion
+
+        #region Data
+
+        public ActionResult Display()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult Users()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult Add()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+        #endregion
+
+        #region Mail
+        public ActionResult Compose()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+        public ActionResult MailBox()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult ReadMail()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+        #endregion
+
+        public ActionResult ClassTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult SubjectTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult ChapterTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult MainTopicTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult LectureTable()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddClass()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddSubject()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddChapter()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddMainTopic()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddLecture()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddQuiz()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        public ActionResult AddQuestions()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View();
+        }
+
+        // ADD FUNCTIONS
+
+        public ActionResult Add_Class(string Class, string Description)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.AddClass(Class, Description);
+            return RedirectToAction("ClassTable");
+        }
+
+        public ActionResult Add_Subject(string Class, string Subject, string Description)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.AddSubject(Class, Subject, Description);
+
+            return RedirectToAction("Detail_Of_Class/" + new db().Class.First(x => x.Name == Class).ClassId);
+        }
+
+        public static int getSubID(int cl, string c)
+        {
+            db context = new db();
+            var list = context.Subject.Where(x=>x.Name==c).ToList();
+            foreach (Subject v in list)
+            {
+                
+                SubjectClass s = context.SubjectClass.First(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                if (s != null)
+                    return v.SubjectId;
+            }
+            return 0;
+        }
+
+        public ActionResult Add_Chapter(string Class, string Subject, string Chapter, string Description,int chapterNo)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            int c = getId(Class);
+            int s = getSubID(c, Subject);
+
+            vasrepo.AddChapter(c, s, Chapter, Description,chapterNo);
+            return View();
+        }
+
+        public static int getId(string c)
+        {
+            var list = new db().Class.First(x => x.Name == c).ClassId;
+            return list;
+        }
+
+        public static List<Chapter> getSubId(int cl, string c)
+        {
+            db context = new db();
+            var list = context.Subject.Where(x => x.Name == c).ToList();
+            foreach (Subject v in list)
+            {
+                SubjectClass s = null;
+                try
+                {
+                    s = context.SubjectClass.First(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                }
+                catch (Exception)
+                {
+                }
+                if (s != null)
+                    return s.Chapter.ToList();
+            }
+            return null;
+        }
+
+        public static List<MainTopic> getMainTopic(List<Chapter> list, string Name)
+        {
+            db context = new db();
+            Name = Name.ToLower();
+            foreach (Chapter c in list)
+            {
+                string s = c.Name.ToLower();
+                if (s.Contains(Name))
+                    return c.MainTopic.ToList();
+            }
+            return null;
+        }
+
+        public static int getMainTopicId(List<Chapter> list, string Name)
+        {
+            db context = new db();
+            Name = Name.ToLower();
+            foreach (Chapter c in list)
+            {
+                string s = c.Name.ToLower();
+                if (s.Contains(Name))
+                    return c.ChapterId;
+            }
+            return 0;
+        }
+
+        public static List<Lecture> getLecture(List<MainTopic> list, string Name)
+        {
+            db context = new db();
+            Name = Name.ToLower();
+            foreach (MainTopic c in list)
+            {
+                string s = c.Name.ToLower();
+                if (s.Contains(Name))
+                    return c.Lecture.ToList();
+            }
+            return null;
+        }
+
+        public static bool getSpecificLecture(List<Lecture> list, string Name,string Description)
+        {
+            db context = new db();
+            Name = Name.ToLower();
+            foreach (Lecture c in list)
+            {
+                string s = c.Name.ToLower();
+                if (s.Contains(Name) || c.Description==Description)
+                    return true;
+            }
+            return false;
+        }
+
+        [HttpPost]
+        public ActionResult Add_Lecture(string Class, string SubjectName, string ChapterName, string MainTopicName, string Name, string Description)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            int ClassId = getId(Class);
+
+            var context = new db();
+
+            var sublist = getSubId(ClassId, SubjectName);
+
+            var topiclist = getMainTopic(sublist, ChapterName);
+
+            var list = getLecture(topiclist, MainTopicName);
+
+            int c = topiclist.First(x => x.Name == MainTopicName).MainTopicId;
+
+            if (!getSpecificLecture(list, Name, Description))
+            {
+                Lecture l = new Lecture();
+                l.Name = Name;
+                l.Description = Description;
+                l.MainTopic_Id = c;
+                l.LectureNo = 1;
+                context.Lecture.Add(l);
+                context.SaveChanges();
+            }
+            return RedirectToAction("Detail_Of_MainTopic/" + c);
+        }
+
+        [HttpPost]
+        public ActionResult Add_MainTopic(string Class, string SubjectName, string ChapterName, string MainTopicName, string Description)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            int ClassId = getId(Class);
+
+            var context = new db();
+
+            var sublist = getSubId(ClassId, SubjectName);
+
+            int c = getMainTopicId(sublist, ChapterName);
+
+            if (c != 0)
+            {
+                MainTopic m = new MainTopic();
+                m.Name = MainTopicName;
+                m.Description = Description;
+                m.Chapter_Id = c;
+                m.MainTopicNo = 1;
+                context.MainTopic.Add(m);
+                context.SaveChanges();
+            }
+            return RedirectToAction("Detail_Of_Chapter/" + c);
+        }
+
+        public ActionResult Add_Quiz()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult Add_Questions()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        // UPDATE
+
+        public ActionResult UpdateClass(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            
+            return View(vasrepo.getClassDetail(id));
+        }
+
+        public ActionResult UpdateSubject(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            
+            return View(vasrepo.getSubjectDetail(id));
+        }
+
+        public ActionResult UpdateChapter(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getChapterDetail(id));
+        }
+
+        public ActionResult UpdateMainTopic(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getMainTopicDetail(id));
+        }
+
+        public ActionResult UpdateLecture(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getLectureDetail(id));
+        }
+
+        public ActionResult UpdateQuiz()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult UpdateQuestion(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            
+            return View(vasrepo.getQuestionDetail(id));
+            
+        }
+
+        //DETAIL
+       
+        public ActionResult Detail_Of_StudentTeacherClass()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult Detail_Of_Parent(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View(vasrepo.getUser(id));
+        }
+
+        public ActionResult Detail_Of_Class(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getClassDetail(id));
+        }
+
+        public ActionResult Detail_Of_Subject(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getSubjectDetail(id));
+        }
+
+        public ActionResult Detail_Of_Chapter(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getChapterDetail(id));
+        }
+
+        public ActionResult Detail_Of_MainTopic(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getMainTopicDetail(id));
+        }
+
+        public ActionResult Detail_Of_Lecture(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getLectureDetail(id));
+        }
+
+        public ActionResult Detail_Of_Quiz()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View();
+        }
+
+        public ActionResult Detail_Of_Question(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+
+            return View(vasrepo.getQuestionDetail(id));
+        }
+
+        public ActionResult Detail_Of_Teacher(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View(vasrepo.getUser(id));
+        }
+
+        public ActionResult Detail_Of_Student(int id)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            return View(vasrepo.getUser(id));
+        }
+
+        // UPDATE FUNCTIONS
+
+        public ActionResult Update_Class(Class obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.updateClass(obj);
+            return RedirectToAction("Detail_Of_Class/" + obj.ClassId);
+        }
+
+        public ActionResult Update_Subject(Subject obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.updateSubject(obj);
+            return RedirectToAction("Detail_Of_Subject/" + obj.SubjectId);
+        }
+
+        public ActionResult Update_Chapter(Chapter obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.updateChapter(obj);
+            return RedirectToAction("Detail_Of_Chapter/" + obj.ChapterId);
+        }
+
+        public ActionResult Update_MainTopic(MainTopic obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.updateMainTopic(obj);
+            return RedirectToAction("Detail_Of_MainTopic/" + obj.MainTopicId);
+        }
+
+        public ActionResult Update_Lecture(Lecture obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+
+            vasrepo.updateLecture(obj);
+            return RedirectToAction("Detail_Of_Lecture/" + obj.LectureId);
+        }
+
+        public ActionResult Update_Quiz()
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+            
+
+            return View();
+        }
+
+        public ActionResult Update_Question(Quiz obj)
+        {
+            UserProfile UP = (UserProfile)(Session["user"]);
+            if (UP.Type != "Admin")
+            {
+                return RedirectToAction("Authenticate", "Error");
+            }
+            
+
+            vasrepo.updateQuestion(obj);
+            return RedirectToAction("Detail_Of_Question/" + obj.QuestionId);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Test_MVC.Models
+{
+    using System.Collections.Generic;
+    
+    public partial class Class
+    {
+        public Class()
+        {
+            this.SubjectClass = new HashSet<SubjectClass>();
+        }
+    
+        public int ClassId { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+    
+        public virtual ICollection<SubjectClass> SubjectClass { get; set; }
+    }
+}
