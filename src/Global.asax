@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Test_MVC.MvcApplication" Language="C#" %>
