@@ -5,6 +5,14 @@ using Xunit;
 
 namespace Test_MVC.Tests
 {
+    public class User
+    {
+        public HttpClient Client;
+        public string Name;
+        public string Landing;
+        public int Id => int.Parse(Landing.Split('/').Last());
+    }
+
     // Drives the running site (base address in SITE) with one cookie session per client.
     public static class Site
     {
@@ -15,6 +23,21 @@ namespace Test_MVC.Tests
         }
 
         public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public static async Task<User> LogIn(string name, string password)
+        {
+            var client = Client();
+            var (_, path) = await client.Post("/Account/Login", ("UserName", name), ("Password", password));
+            return new User { Client = client, Name = name, Landing = path };
+        }
+
+        // Registers a new user of that type through Account/Register and logs it in.
+        public static async Task<User> SignUp(string type)
+        {
+            string name = Unique(type);
+            await Client().Post("/Account/Register", ("UserName", name), ("Email", name + "@example.com"), ("Password", "pw"), ("ContactNo", "0300"), ("Country", "Pakistan"), ("Type", type));
+            return await LogIn(name, "pw");
+        }
 
         public static async Task<string> Get(this HttpClient client, string url)
         {

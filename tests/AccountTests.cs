@@ -1,0 +1,36 @@
+using Xunit;
+
+namespace Test_MVC.Tests
+{
+    public class AccountTests
+    {
+        [Fact]
+        public async Task RegisteredUsersLandOnTheirRolePages()
+        {
+            var student = await Site.SignUp("Student");
+            Assert.Matches("^/Student/Index/[0-9]+$", student.Landing);
+            Assert.Contains(student.Name, await student.Client.Get(student.Landing));
+            Assert.Equal("/Teacher", (await Site.SignUp("Teacher")).Landing);
+            Assert.Matches("^/Parent/Index/[0-9]+$", (await Site.SignUp("Parent")).Landing);
+            Assert.Equal("/Admin", (await Site.LogIn("admin", "admin")).Landing);
+        }
+
+        [Fact]
+        public async Task TakenUserNameIsRefusedAndNotSaved()
+        {
+            var student = await Site.SignUp("Student");
+            var again = await Site.Client().Post("/Account/Register", ("UserName", student.Name), ("Password", "other"), ("Type", "Teacher"));
+            Assert.Contains("User name is taken", again.Page);
+            Assert.Equal("/Account/Login", (await Site.LogIn(student.Name, "other")).Landing);
+        }
+
+        [Fact]
+        public async Task WrongPasswordIsRefused()
+        {
+            var student = await Site.SignUp("Student");
+            var (page, path) = await Site.Client().Post("/Account/Login", ("UserName", student.Name), ("Password", "wrong"));
+            Assert.Contains("Wrong user name or password", page);
+            Assert.Equal("/Account/Login", path);
+        }
+    }
+}
