@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,6 +12,14 @@ namespace Test_MVC.Tests
         public string Name;
         public string Landing;
         public int Id => int.Parse(Landing.Split('/').Last());
+    }
+
+    // A class with one subject, chapter, main topic, lecture and five questions, added through the admin's forms.
+    public class Tree
+    {
+        public string Class, Subject, Chapter, Topic, Lecture;
+        public int ClassId, SubjectId, ChapterId, TopicId, LectureId;
+        public int[] Questions;
     }
 
     // Drives the running site (base address in SITE) with one cookie session per client.
@@ -37,6 +46,41 @@ namespace Test_MVC.Tests
             string name = Unique(type);
             await Client().Post("/Account/Register", ("UserName", name), ("Email", name + "@example.com"), ("Password", "pw"), ("ContactNo", "0300"), ("Country", "Pakistan"), ("Type", type));
             return await LogIn(name, "pw");
+        }
+
+        public static Task<User> Admin() => LogIn("admin", "admin");
+
+        public static int Id(string path) => int.Parse(path.Split('/').Last());
+
+        public static int Link(string page, string before) => int.Parse(Regex.Match(page, Regex.Escape(before) + "([0-9]+)").Groups[1].Value);
+
+        // Posts to a JSON endpoint and returns one string property of its answer.
+        public static async Task<string> Json(this HttpClient client, string url, string property, params (string Name, string Value)[] form)
+        {
+            return System.Text.Json.JsonDocument.Parse((await client.Post(url, form)).Page).RootElement.GetProperty(property).ToString();
+        }
+
+        // Each question's statement names its right letter: "... right B".
+        public static async Task<Tree> Tree(User admin)
+        {
+            var t = new Tree { Class = Unique("Class"), Subject = Unique("Subject"), Chapter = Unique("Chapter"), Topic = Unique("Topic"), Lecture = Unique("Lecture") };
+            var c = admin.Client;
+            await c.Post("/Admin/Add_Class", ("Class", t.Class), ("Description", "about " + t.Class));
+            t.ClassId = Id((await c.Post("/Admin/Add_Subject", ("Class", t.Class), ("Subject", t.Subject), ("Description", "about " + t.Subject))).Path);
+            t.SubjectId = Link(await c.Get("/Admin/Detail_Of_Class/" + t.ClassId), "Detail_Of_Subject/");
+            await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", t.Chapter), ("Description", "about " + t.Chapter), ("chapterNo", "1"));
+            t.ChapterId = Id((await c.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", t.Chapter), ("MainTopicName", t.Topic), ("Description", "about " + t.Topic))).Path);
+            t.TopicId = Id((await c.Post("/Admin/Add_Lecture", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", t.Chapter), ("MainTopicName", t.Topic), ("Name", t.Lecture), ("Description", "about " + t.Lecture))).Path);
+            var form = new List<(string, string)> { ("MainTopic_Id", t.TopicId.ToString()) };
+            foreach (char right in "ABCDA")
+            {
+                form.AddRange(new[] { ("Statement", t.Topic + " question right " + right), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", right.ToString()) });
+            }
+            await c.Post("/Admin/Add_Questions", form.ToArray());
+            var topic = await c.Get("/Admin/Detail_Of_MainTopic/" + t.TopicId);
+            t.LectureId = Link(topic, "Detail_Of_Lecture/");
+            t.Questions = Regex.Matches(topic, "Detail_Of_Question/([0-9]+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+            return t;
         }
 
         public static async Task<string> Get(this HttpClient client, string url)

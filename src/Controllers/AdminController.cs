@@ -118,8 +118,9 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
+            int commentId = new db().Reply.Find(id).Comment_Id;
             vasrepo.DeleteReply(id);
-            return RedirectToAction("Replies");
+            return RedirectToAction("Replies/" + commentId);
         }
 
         public ActionResult DeleteStudent(int id, int stc)
@@ -180,9 +181,10 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
-            vasrepo.DeleteSubject(id);
             db context = new db();
-            return RedirectToAction("Detail_Of_Class/" + context.SubjectClass.First(x => x.Subject_Id == id).Class_Id);
+            int classId = context.SubjectClass.First(x => x.Subject_Id == id).Class_Id;
+            vasrepo.DeleteSubject(id);
+            return RedirectToAction("Detail_Of_Class/" + classId);
         }
 
         public ActionResult DeleteChapter(int id)
@@ -193,9 +195,10 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
-            vasrepo.DeleteChapter(id);
             db context = new db();
-            return RedirectToAction("Detail_Of_Subject/" + context.Chapter.Find(id).SubjectClass.Subject_Id);
+            int subjectId = context.Chapter.Find(id).SubjectClass.Subject_Id;
+            vasrepo.DeleteChapter(id);
+            return RedirectToAction("Detail_Of_Subject/" + subjectId);
         }
 
         public ActionResult DeleteMainTopic(int id)
@@ -206,9 +209,10 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
-            vasrepo.DeleteMainTopic(id);
             db context = new db();
-            return RedirectToAction("Detail_Of_Chapter/" + context.MainTopic.Find(id).Chapter_Id);
+            int chapterId = context.MainTopic.Find(id).Chapter_Id;
+            vasrepo.DeleteMainTopic(id);
+            return RedirectToAction("Detail_Of_Chapter/" + chapterId);
         }
 
         public ActionResult DeleteLecture(int id)
@@ -219,9 +223,10 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
-            vasrepo.DeleteLecture(id);
             db context = new db();
-            return RedirectToAction("Detail_Of_MainTopic/" + context.Lecture.Find(id).MainTopic_Id);
+            int mainTopicId = context.Lecture.Find(id).MainTopic_Id;
+            vasrepo.DeleteLecture(id);
+            return RedirectToAction("Detail_Of_MainTopic/" + mainTopicId);
         }
 
         public JsonResult CheckClassName(string Name)
@@ -730,7 +735,7 @@ namespace Test_MVC.Controllers
             return View();
         }
 
-        public ActionResult Add_Questions()
+        public ActionResult Add_Questions(int MainTopic_Id, string[] Statement, string[] Option_A, string[] Option_B, string[] Option_C, string[] Option_D, string[] Correct)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
             if (UP.Type != "Admin")
@@ -738,6 +743,12 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
+            string[][] questions = new string[Statement.Length][];
+            for (int i = 0; i < Statement.Length; i++)
+            {
+                questions[i] = new string[] { Statement[i], Option_A[i], Option_B[i], Option_C[i], Option_D[i], Correct[i] };
+            }
+            vasrepo.AddQuiz(MainTopic_Id, questions, 1);
 
             return View();
         }
