@@ -32,5 +32,16 @@ namespace Test_MVC.Tests
             Assert.Contains("Wrong user name or password", page);
             Assert.Equal("/Account/Login", path);
         }
+
+        [Fact]
+        public async Task RolePagesSendOtherRolesToAuthenticate()
+        {
+            var student = await Site.SignUp("Student");
+            var teacher = await Site.SignUp("Teacher");
+            foreach (var (user, url) in new[] { (student, "/Admin/ClassTable"), (student, "/Teacher/Index"), (teacher, "/Student/Progress") })
+            {
+                Assert.Equal("/Error/Authenticate", (await user.Client.GetAsync(url)).RequestMessage.RequestUri.AbsolutePath);
+            }
+        }
     }
 }

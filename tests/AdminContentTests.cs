@@ -101,12 +101,5 @@ namespace Test_MVC.Tests
             Assert.DoesNotContain(other.Class, page);
             Assert.DoesNotContain(other.Chapter, await c.Get("/Admin/ChapterTable"));
         }
-
-        [Fact]
-        public async Task StudentIsSentAway()
-        {
-            var student = await Site.SignUp("Student");
-            Assert.Equal("/Error/Authenticate", (await student.Client.GetAsync("/Admin/ClassTable")).RequestMessage.RequestUri.AbsolutePath);
-        }
     }
 }

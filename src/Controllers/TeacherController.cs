@@ -182,20 +182,21 @@ namespace Test_MVC.Controllers
 
 
             chapName = chapName.ToLower();
+            int chapterId = 0;
 
             foreach (Chapter c in list)
             {
                 string ss = c.Name.ToLower();
                 if (chapName.Contains(ss) || chapName == ss)
                 {
-                    int chapterId = c.ChapterId;
+                    chapterId = c.ChapterId;
                     break;
                 }
             }
 
 
 
-            Chapter ch = adrepo.getChapterDetail(id);
+            Chapter ch = adrepo.getChapterDetail(chapterId);
 
 
             int teacherId = (int)Session["Id"];
@@ -435,7 +436,7 @@ namespace Test_MVC.Controllers
                 }
             }
 
-            return View();
+            return View(templist);
         }
         public ActionResult Topic(int id)
         {

@@ -35,3 +35,35 @@ function ChapterSelect(subjectId) {
 function MainTopicSelect(chapterId) {
     if (document.getElementById('topics')) post('/Admin/getMainTopic', { ID: chapterId }, function (r) { show('topics', r.html); });
 }
+
+function reply(controller, commentId) {
+    post('/' + controller + '/SubmitReply', { id: commentId, Name: document.getElementById('reply' + commentId).value }, function (r) {
+        var item = document.createElement('li');
+        if (r.result) item.innerHTML = r.result; else item.textContent = r.data || r.Name;
+        document.getElementById('replies' + commentId).appendChild(item);
+    });
+}
+
+function teacherSubjects(className) {
+    post('/Teacher/getSubjectName', { Name: className }, function (r) { fill('stcSubjects', r.data); });
+}
+
+function findStudents(name) {
+    post('/Teacher/getStudentsName', { Name: name, stcId: document.getElementById('STCID').value }, function (r) { fill('names', r.data); });
+}
+
+function myFunction(userId) {
+    post('/Teacher/getStudent', { UserId: userId }, function (r) { fill('chosen', r.data); });
+}
+
+function addStudent() {
+    post('/Teacher/AddSTCStudent', { member: document.getElementById('member').value, STCID: document.getElementById('STCID').value }, function () { location.reload(); });
+}
+
+function lectureDetail(lectId) {
+    post('/Teacher/getLectureDetail', { lectId: lectId }, function (r) { document.getElementById('detail').textContent = r.Name + ': ' + r.Description; });
+}
+
+function findChildren(name) {
+    post('/Parent/getChildren', { Name: name }, function (r) { fill('children', r.List); });
+}
