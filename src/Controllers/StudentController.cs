@@ -48,7 +48,7 @@ namespace Test_MVC.Controllers
                 When = System.DateTime.Now
             };
             (new db() { Comment = { comment } }).SaveChanges();
-            return RedirectToAction("Topic/" + Lecture);
+            return RedirectToAction("Topic/" + adrepo.getLectureDetail(Lecture).MainTopic_Id);
         }
 
         public JsonResult SubmitReply(int id, string Name)
@@ -139,6 +139,13 @@ namespace Test_MVC.Controllers
             Session["result"] = r;
             Session["userAns"] = answer;
             Session["resultList"] = l;
+            if (array.Count() > 0)
+            {
+                int first = array[0];
+                db d = new db();
+                d.Result.Add(new Result() { ObtainedMarks = result, TotalMarks = array.Count(), ClassQuiz_Id = d.ClassQuiz.First(x => x.Question_Id == first).ClassQuizId, Student_Id = uc.UserId });
+                d.SaveChanges();
+            }
             return View(l);
         }
 
@@ -185,8 +192,8 @@ namespace Test_MVC.Controllers
             {
                 return RedirectToAction("Authenticate", "Error");
             }
-            var id = vasrepo.AddSTCStudents(member, STCID);
-            return RedirectToAction("Index/" + id);
+            vasrepo.AddSTCStudents(member, STCID);
+            return RedirectToAction("Index/" + uc.UserId);
         }
 
         public ActionResult Topic(int id)
