@@ -5,8 +5,10 @@ rm -f src/App_Data/db.sqlite
 setsid ./start.sh > /tmp/test_mvc.log 2>&1 &
 site=$!
 trap "kill -- -$site" EXIT
-until curl -sf -o /dev/null http://127.0.0.1:8080/; do
-    kill -0 $site 2> /dev/null || { cat /tmp/test_mvc.log; exit 1; }
+for i in $(seq 900); do
+    curl -sf -o /dev/null http://127.0.0.1:8080/ && break
+    kill -0 $site 2> /dev/null || break
     sleep 2
 done
+curl -sf -o /dev/null http://127.0.0.1:8080/ || { cat /tmp/test_mvc.log; exit 1; }
 SITE=http://127.0.0.1:8080 dotnet test tests

@@ -76,10 +76,15 @@ namespace Test_MVC.Tests
             Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(page, "name=\"QuestionNo\"").Count);
             Assert.Contains("<option>" + t.Chapter + "</option>", await c.Get("/Teacher/AddQuestions/" + subClass));
 
+            var admin = (await Site.Admin()).Client;
+            string chapter = Site.Unique("Chapter");
+            await admin.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", chapter), ("Description", "second"), ("chapterNo", "2"));
+            var (second, _) = await admin.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", chapter), ("MainTopicName", Site.Unique("Topic")), ("Description", "second"));
             string statement = Site.Unique("Teacher question");
-            (page, _) = await c.Post("/Teacher/AddClassQuiz/" + subClass, ("ChapterName", t.Chapter), ("QuestionNo", statement), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", "B"));
+            (page, _) = await c.Post("/Teacher/AddClassQuiz/" + subClass, ("ChapterName", chapter), ("QuestionNo", statement), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", "B"));
             Assert.Contains("Quiz saved", page);
-            Assert.Contains(statement, await (await Site.Admin()).Client.Get("/Admin/Detail_Of_MainTopic/" + t.TopicId));
+            Assert.DoesNotContain(statement, await admin.Get("/Admin/Detail_Of_MainTopic/" + t.TopicId));
+            Assert.Contains(statement, await admin.Get("/Admin/Detail_Of_MainTopic/" + Site.Link(second, "Detail_Of_MainTopic/")));
         }
     }
 }
