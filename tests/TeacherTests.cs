@@ -52,7 +52,7 @@ namespace Test_MVC.Tests
             var mine = await c.Get("/Teacher/getTopic?id=" + Site.Link(page, "getTopic?id=") + "&mainId=" + t.TopicId);
             Assert.Contains(lecture, mine);
             Assert.DoesNotContain(t.Lecture, mine);
-            int lectureId = Site.Link(page.Substring(page.IndexOf(lecture) - 40), "Teacher/Lecture/");
+            int lectureId = Site.Link(mine, "Teacher/Lecture/");
             Assert.Equal("my notes", await c.Json("/Teacher/getLectureDetail", "Description", ("lectId", lectureId.ToString())));
 
             (page, path) = await c.Post("/Teacher/Add_Comment/" + lectureId, ("Comment", "Read chapter two"));
