@@ -17,7 +17,8 @@ function chosen(select) {
 
 function show(id, html) {
     var element = fill(id, html);
-    if (element && element.querySelector('select')) chosen(element.querySelector('select'));
+    var select = element && element.querySelector('select');
+    if (select) chosen(select);
 }
 
 function check(url, data) {
