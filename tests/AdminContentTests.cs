@@ -19,6 +19,14 @@ namespace Test_MVC.Tests
             Assert.Equal(5, t.Questions.Length);
             Assert.Contains("Correct: B", await c.Get("/Admin/Detail_Of_Question/" + t.Questions[1]));
             Assert.Contains(t.Topic + " question right C", await c.Get("/Admin/Detail_Of_Quiz"));
+
+            // A second class with a subject of the same name: the chapter goes under the second class's subject.
+            string second = Site.Unique("Class"), chapter = Site.Unique("Chapter");
+            await c.Post("/Admin/Add_Class", ("Class", second), ("Description", "second"));
+            var (secondClass, _) = await c.Post("/Admin/Add_Subject", ("Class", second), ("Subject", t.Subject), ("Description", "same name"));
+            await c.Post("/Admin/Add_Chapter", ("Class", second), ("Subject", t.Subject), ("Chapter", chapter), ("Description", "second"), ("chapterNo", "1"));
+            Assert.Contains(chapter, await c.Get("/Admin/Detail_Of_Subject/" + Site.Link(secondClass, "Detail_Of_Subject/")));
+            Assert.DoesNotContain(chapter, await c.Get("/Admin/Detail_Of_Subject/" + t.SubjectId));
         }
 
         [Fact]
@@ -96,10 +104,16 @@ namespace Test_MVC.Tests
             Assert.DoesNotContain(t.Subject, page);
 
             var other = await Site.Tree(admin);
+            string kept = Site.Unique("Class");
+            await c.Post("/Admin/Add_Class", ("Class", kept), ("Description", "kept"));
+            var (keptClass, _) = await c.Post("/Admin/Add_Subject", ("Class", kept), ("Subject", other.Subject), ("Description", "kept"));
             (page, path) = await c.Post("/Admin/DeleteClass/" + other.ClassId);
             Assert.Equal("/Admin/ClassTable", path);
             Assert.DoesNotContain(other.Class, page);
             Assert.DoesNotContain(other.Chapter, await c.Get("/Admin/ChapterTable"));
+            var subjects = await c.Get("/Admin/SubjectTable");
+            Assert.DoesNotContain("Detail_Of_Subject/" + other.SubjectId + "\"", subjects);
+            Assert.Contains("Detail_Of_Subject/" + Site.Link(keptClass, "Detail_Of_Subject/") + "\"", subjects);
         }
     }
 }

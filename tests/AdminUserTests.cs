@@ -15,7 +15,9 @@ namespace Test_MVC.Tests
             Assert.Contains("<h3>" + t.Class + "</h3>", display);
             Assert.Contains("<li>" + t.Subject + "</li>", display);
             var student = await Site.SignUp("Student");
-            Assert.Contains("Detail_Of_Student/" + student.Id + "\">" + student.Name, await c.Get("/Admin/Users"));
+            var users = await c.Get("/Admin/Users");
+            Assert.Contains("Detail_Of_Student/" + student.Id + "\">" + student.Name, users);
+            Assert.DoesNotContain("Detail_Of_Admin", users);
             Assert.Contains("/Admin/AddQuiz", await c.Get("/Admin/Add"));
             foreach (var page in new[] { "Compose", "MailBox", "ReadMail" })
             {

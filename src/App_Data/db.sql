@@ -104,6 +104,7 @@ CREATE TRIGGER SubjectClass_Delete AFTER DELETE ON SubjectClass BEGIN
   DELETE FROM StudentTeacherClass WHERE ClassSubjectId = OLD.SubClassId;
 END;
 CREATE TRIGGER Class_Delete AFTER DELETE ON Class BEGIN
+  DELETE FROM Subject WHERE SubjectId IN (SELECT Subject_Id FROM SubjectClass WHERE Class_Id = OLD.ClassId);
   DELETE FROM SubjectClass WHERE Class_Id = OLD.ClassId;
 END;
 CREATE TRIGGER Subject_Delete AFTER DELETE ON Subject BEGIN

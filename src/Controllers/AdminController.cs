@@ -559,7 +559,7 @@ namespace Test_MVC.Controllers
             foreach (Subject v in list)
             {
                 
-                SubjectClass s = context.SubjectClass.First(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                SubjectClass s = context.SubjectClass.FirstOrDefault(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
                 if (s != null)
                     return v.SubjectId;
             }

@@ -18,7 +18,10 @@ function chosen(select) {
 function show(id, html) {
     var element = fill(id, html);
     var select = element && element.querySelector('select');
-    if (select) chosen(select);
+    if (select) {
+        select.onchange = function () { chosen(select); };
+        chosen(select);
+    }
 }
 
 function check(url, data) {
