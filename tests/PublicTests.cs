@@ -50,20 +50,25 @@ namespace Test_MVC.Tests
         }
 
         [Fact]
-        public async Task PracticeQuizScoresInPercent()
+        public async Task PracticeQuizOfTheChosenChapterScoresInPercent()
         {
-            await Site.Tree(await Site.Admin());
+            var admin = await Site.Admin();
+            var t = await Site.Tree(admin);
+            string chapter = Site.Unique("Chapter");
+            await Site.Chapter(admin.Client, t, chapter, "A", "BCD");
+            int subClass = Site.Link(await admin.Client.Get("/Admin/UpdateChapter/" + t.ChapterId), "name=\"SubjectClassId\" value=\"");
             var c = Site.Client();
             Assert.Contains("/Quiz/AttemptQuiz/", await c.Get("/Quiz/Index"));
-            var attempt = await c.Get("/Quiz/AttemptQuiz/1?chapter=x");
+            var attempt = await c.Get("/Quiz/AttemptQuiz/" + subClass + "?chapter=" + chapter);
             var ids = Regex.Matches(attempt, "name=\"([0-9]+)\" value=\"A\"").Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(5, ids.Length);
+            Assert.Equal(4, ids.Length);
+            Assert.Equal(4, Regex.Matches(attempt, chapter + " question right").Count);
             var (empty, _) = await c.Post("/Quiz/QuizResult");
             Assert.Contains("Score: 0 %", empty);
             var rights = Regex.Matches(empty, "right answer ([ABCD])").Select(m => m.Groups[1].Value).ToArray();
             var wrong = new Dictionary<string, string> { { "A", "B" }, { "B", "C" }, { "C", "D" }, { "D", "A" } };
             var answers = ids.Select((id, i) => (id, i < 3 ? rights[i] : wrong[rights[i]])).ToArray();
-            Assert.Contains("Score: 60 %", (await c.Post("/Quiz/QuizResult", answers)).Page);
+            Assert.Contains("Score: 75 %", (await c.Post("/Quiz/QuizResult", answers)).Page);
         }
     }
 }

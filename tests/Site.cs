@@ -71,16 +71,41 @@ namespace Test_MVC.Tests
             await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", t.Chapter), ("Description", "about " + t.Chapter), ("chapterNo", "1"));
             t.ChapterId = Id((await c.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", t.Chapter), ("MainTopicName", t.Topic), ("Description", "about " + t.Topic))).Path);
             t.TopicId = Id((await c.Post("/Admin/Add_Lecture", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", t.Chapter), ("MainTopicName", t.Topic), ("Name", t.Lecture), ("Description", "about " + t.Lecture))).Path);
-            var form = new List<(string, string)> { ("MainTopic_Id", t.TopicId.ToString()) };
-            foreach (char right in "ABCDA")
+            var topic = await Questions(c, t.TopicId, t.Topic, "ABCDA");
+            t.LectureId = Link(topic, "Detail_Of_Lecture/");
+            t.Questions = QuestionIds(topic);
+            return t;
+        }
+
+        // Adds a question a letter to the main topic, named by its text and its right letter; returns the main topic's admin page.
+        public static async Task<string> Questions(HttpClient c, int topicId, string text, string rights)
+        {
+            var form = new List<(string, string)> { ("MainTopic_Id", topicId.ToString()) };
+            foreach (char right in rights)
             {
-                form.AddRange(new[] { ("Statement", t.Topic + " question right " + right), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", right.ToString()) });
+                form.AddRange(new[] { ("Statement", text + " question right " + right), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", right.ToString()) });
             }
             await c.Post("/Admin/Add_Questions", form.ToArray());
-            var topic = await c.Get("/Admin/Detail_Of_MainTopic/" + t.TopicId);
-            t.LectureId = Link(topic, "Detail_Of_Lecture/");
-            t.Questions = Regex.Matches(topic, "Detail_Of_Question/([0-9]+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-            return t;
+            return await c.Get("/Admin/Detail_Of_MainTopic/" + topicId);
+        }
+
+        public static int[] QuestionIds(string page) => Ids(page, "Detail_Of_Question/");
+
+        public static int[] Ids(string page, string before) => Regex.Matches(page, Regex.Escape(before) + "([0-9]+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+
+        // Adds a second chapter to the tree's subject with a main topic for each string of right letters, and in it
+        // a question a letter named after the chapter; returns the main topics' ids.
+        public static async Task<int[]> Chapter(HttpClient c, Tree t, string chapter, params string[] topics)
+        {
+            await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", chapter), ("Description", "second"), ("chapterNo", "2"));
+            var ids = new List<int>();
+            foreach (string rights in topics)
+            {
+                var (page, _) = await c.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", chapter), ("MainTopicName", Unique("Topic")), ("Description", "second"));
+                ids.Add(Ids(page, "Detail_Of_MainTopic/").Max());
+                await Questions(c, ids.Last(), chapter, rights);
+            }
+            return ids.ToArray();
         }
 
         public static async Task<string> Get(this HttpClient client, string url)

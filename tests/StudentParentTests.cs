@@ -5,25 +5,32 @@ namespace Test_MVC.Tests
 {
     public class StudentParentTests
     {
-        // A student who joined a teacher's class and answered its three-question quiz with two right.
-        static async Task<(User Student, string Result)> StudentWithQuiz()
+        // A student who joined the second of two teachers' classes whose quizzes have the same three questions,
+        // and answered it with two right; returns the second class's tree.
+        static async Task<(User Student, string Result, Tree Tree)> StudentWithQuiz()
         {
-            var (teacher, t, page) = await TeacherTests.TeacherWithClass();
-            string subClass = Site.Link(page, "Teacher/Class/").ToString();
-            var quiz = new List<(string, string)> { ("ChapterName", t.Chapter) };
+            var quiz = new List<(string, string)>();
             foreach (char right in "ABC")
             {
                 quiz.AddRange(new[] { ("QuestionNo", Site.Unique("Class question right " + right + " ")), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", right.ToString()) });
             }
-            await teacher.Client.Post("/Teacher/AddClassQuiz/" + subClass, quiz.ToArray());
+            (User Teacher, Tree Tree, string Page) taught = default;
+            for (int i = 0; i < 2; i++)
+            {
+                taught = await TeacherTests.TeacherWithClass();
+                await taught.Teacher.Client.Post("/Teacher/AddClassQuiz/" + Site.Link(taught.Page, "Teacher/Class/"), quiz.Append(("ChapterName", taught.Tree.Chapter)).ToArray());
+            }
+            var (teacher, t, page) = taught;
             var student = await Site.SignUp("Student");
             var (index, _) = await student.Client.Post("/Student/AddSTCStudent", ("member", student.Name), ("STCID", Site.Link(page, "Add_ClassComment/").ToString()));
             var attempt = await student.Client.Get("/Student/AttemptQuiz/" + Site.Link(index, "AttemptQuiz/"));
             var questions = Regex.Matches(attempt, "right ([ABCD]) [^<]*</p>\\s*<p><label><input type=\"radio\" name=\"([0-9]+)\"");
             Assert.Equal(3, questions.Count);
             var answers = questions.Select((q, i) => (q.Groups[2].Value, i < 2 ? q.Groups[1].Value : "D")).ToArray();
-            return (student, (await student.Client.Post("/Student/QuizResult", answers)).Page);
+            return (student, (await student.Client.Post("/Student/QuizResult", answers)).Page, t);
         }
+
+        static string ResultRow(Tree t) => "<td>" + t.Class + "</td><td>" + t.Subject + "</td><td>2 / 3</td>";
 
         [Fact]
         public async Task StudentJoinsAClassAndStudies()
@@ -55,16 +62,16 @@ namespace Test_MVC.Tests
         [Fact]
         public async Task ClassQuizScoreIsSavedAsProgress()
         {
-            var (student, result) = await StudentWithQuiz();
+            var (student, result, t) = await StudentWithQuiz();
             Assert.Contains("Score: 66.67 %", result);
             Assert.Contains("your answer D, right answer C", result);
-            Assert.Contains("2 / 3", await student.Client.Get("/Student/Progress"));
+            Assert.Contains(ResultRow(t), await student.Client.Get("/Student/Progress"));
         }
 
         [Fact]
         public async Task ParentLinksAChildAndSeesItsResults()
         {
-            var (student, _) = await StudentWithQuiz();
+            var (student, _, t) = await StudentWithQuiz();
             var parent = await Site.SignUp("Parent");
             var c = parent.Client;
             string part = student.Name.Substring(3, 8).ToUpper();
@@ -74,8 +81,8 @@ namespace Test_MVC.Tests
             Assert.Equal("/Parent/Index/" + parent.Id, path);
             Assert.Contains(student.Name + " <a href=\"/Parent/Profile/" + student.Id, index);
             Assert.DoesNotContain(student.Name, await c.Json("/Parent/getChildren", "List", ("Name", part)));
-            Assert.Contains("2 / 3", await c.Get("/Parent/Result/" + student.Id));
-            Assert.Contains("2 / 3", await c.Get("/Parent/IndividualResult/" + student.Id));
+            Assert.Contains(ResultRow(t), await c.Get("/Parent/Result/" + student.Id));
+            Assert.Contains(ResultRow(t), await c.Get("/Parent/IndividualResult/" + student.Id));
         }
     }
 }

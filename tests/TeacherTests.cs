@@ -71,20 +71,20 @@ namespace Test_MVC.Tests
             var c = teacher.Client;
             int subClass = Site.Link(page, "Teacher/Class/");
             Assert.Contains(t.Topic, await c.Get("/Teacher/Class/" + subClass));
-            Assert.Contains("value=\"" + t.Chapter + "\"", await c.Get("/Teacher/SelectChapters/" + subClass));
-            page = await c.Get("/Teacher/SelectQuestions/" + subClass + "?chapter=" + t.Chapter);
-            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(page, "name=\"QuestionNo\"").Count);
-            Assert.Contains("<option>" + t.Chapter + "</option>", await c.Get("/Teacher/AddQuestions/" + subClass));
-
             var admin = (await Site.Admin()).Client;
             string chapter = Site.Unique("Chapter");
-            await admin.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", chapter), ("Description", "second"), ("chapterNo", "2"));
-            var (second, _) = await admin.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", chapter), ("MainTopicName", Site.Unique("Topic")), ("Description", "second"));
+            int second = (await Site.Chapter(admin, t, chapter, "A", "BC"))[0];
+            Assert.Contains("value=\"" + chapter + "\"", await c.Get("/Teacher/SelectChapters/" + subClass));
+            page = await c.Get("/Teacher/SelectQuestions/" + subClass + "?chapter=" + chapter);
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(page, "name=\"QuestionNo\"").Count);
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(page, "value=\"" + chapter + " question right").Count);
+            Assert.Contains("<option>" + t.Chapter + "</option>", await c.Get("/Teacher/AddQuestions/" + subClass));
+
             string statement = Site.Unique("Teacher question");
             (page, _) = await c.Post("/Teacher/AddClassQuiz/" + subClass, ("ChapterName", chapter), ("QuestionNo", statement), ("Option_A", "a"), ("Option_B", "b"), ("Option_C", "c"), ("Option_D", "d"), ("Correct", "B"));
             Assert.Contains("Quiz saved", page);
             Assert.DoesNotContain(statement, await admin.Get("/Admin/Detail_Of_MainTopic/" + t.TopicId));
-            Assert.Contains(statement, await admin.Get("/Admin/Detail_Of_MainTopic/" + Site.Link(second, "Detail_Of_MainTopic/")));
+            Assert.Contains(statement, await admin.Get("/Admin/Detail_Of_MainTopic/" + second));
         }
     }
 }

@@ -66,6 +66,7 @@ namespace Test_MVC.Controllers
 
         public ActionResult AttemptQuiz(int id, String[] chapter)
         {
+            List<Quiz> quizList = new List<Quiz>();
             try
             {
             SubjectClass sc = adrepo.getSubjectClassDetail(id);
@@ -81,7 +82,6 @@ namespace Test_MVC.Controllers
                     }
                 }
             }
-            List<Quiz> quizList = new List<Quiz>();
             {
                 List<Int32> lst = new List<Int32>();
 
@@ -120,7 +120,8 @@ namespace Test_MVC.Controllers
                 {
                     for (int w = 0; w < bigList.Count(); w++)
                     {
-                        quizList.Add(bigList[w][q]);
+                        if (q < bigList[w].Count())
+                            quizList.Add(bigList[w][q]);
                     }
                 }
             }
@@ -129,9 +130,9 @@ namespace Test_MVC.Controllers
             {
                 
             }
-            int[] arr = new int[5];
-            List<Quiz> qList = new db().Quiz.ToList();
-            for (int x = 0; x < 5; x++)
+            int[] arr = new int[Math.Min(5, quizList.Count())];
+            List<Quiz> qList = quizList;
+            for (int x = 0; x < arr.Count(); x++)
             {
                 arr[x] = qList[x].QuestionId;
             }

@@ -238,7 +238,7 @@ namespace Test_MVC.Controllers
             foreach (Quiz obj in QuizList)
             {
 
-                Quiz q = d.Quiz.First(x => x.Statement == obj.Statement && x.Correct == obj.Correct);
+                Quiz q = obj;
 
 
 
@@ -527,6 +527,7 @@ namespace Test_MVC.Controllers
             if (u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
+            List<Quiz> finalList = new List<Quiz>();
             try
             {
 
@@ -585,13 +586,12 @@ namespace Test_MVC.Controllers
                         listq.Add(uptodateQ);
                     }
                 }
-                List<Quiz> finalList = new List<Quiz>();
-
                 for (int i = 0; i < ranNumbers.Count(); i++)
                 {
                     for (int j = 0; j < listq.Count(); j++)
                     {
-                        finalList.Add(listq[j][i]);
+                        if (i < listq[j].Count())
+                            finalList.Add(listq[j][i]);
                     }
                 }
 
@@ -600,10 +600,10 @@ namespace Test_MVC.Controllers
             catch (Exception e) { }
 
 
-            List<Quiz> list = new db().Quiz.ToList();
-            int[] quizId = new int[5];
+            List<Quiz> list = finalList;
+            int[] quizId = new int[Math.Min(5, list.Count())];
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < quizId.Count(); i++)
             {
                 quizId[i] = list[i].QuestionId;
             }
