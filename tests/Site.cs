@@ -52,7 +52,7 @@ namespace Test_MVC.Tests
 
         public static int Id(string path) => int.Parse(path.Split('/').Last());
 
-        public static int Link(string page, string before) => int.Parse(Regex.Match(page, Regex.Escape(before) + "([0-9]+)").Groups[1].Value);
+        public static int Link(string page, string before) => Ids(page, before).First();
 
         // Posts to a JSON endpoint and returns one string property of its answer.
         public static async Task<string> Json(this HttpClient client, string url, string property, params (string Name, string Value)[] form)
@@ -73,7 +73,7 @@ namespace Test_MVC.Tests
             t.TopicId = Id((await c.Post("/Admin/Add_Lecture", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", t.Chapter), ("MainTopicName", t.Topic), ("Name", t.Lecture), ("Description", "about " + t.Lecture))).Path);
             var topic = await Questions(c, t.TopicId, t.Topic, "ABCDA");
             t.LectureId = Link(topic, "Detail_Of_Lecture/");
-            t.Questions = QuestionIds(topic);
+            t.Questions = Ids(topic, "Detail_Of_Question/");
             return t;
         }
 
@@ -88,8 +88,6 @@ namespace Test_MVC.Tests
             await c.Post("/Admin/Add_Questions", form.ToArray());
             return await c.Get("/Admin/Detail_Of_MainTopic/" + topicId);
         }
-
-        public static int[] QuestionIds(string page) => Ids(page, "Detail_Of_Question/");
 
         public static int[] Ids(string page, string before) => Regex.Matches(page, Regex.Escape(before) + "([0-9]+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 

@@ -20,7 +20,7 @@ namespace Test_MVC.Tests
                 taught = await TeacherTests.TeacherWithClass();
                 await taught.Teacher.Client.Post("/Teacher/AddClassQuiz/" + Site.Link(taught.Page, "Teacher/Class/"), quiz.Append(("ChapterName", taught.Tree.Chapter)).ToArray());
             }
-            var (teacher, t, page) = taught;
+            var (_, t, page) = taught;
             var student = await Site.SignUp("Student");
             var (index, _) = await student.Client.Post("/Student/AddSTCStudent", ("member", student.Name), ("STCID", Site.Link(page, "Add_ClassComment/").ToString()));
             var attempt = await student.Client.Get("/Student/AttemptQuiz/" + Site.Link(index, "AttemptQuiz/"));
