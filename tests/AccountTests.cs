@@ -38,7 +38,8 @@ namespace Test_MVC.Tests
         {
             var student = await Site.SignUp("Student");
             var teacher = await Site.SignUp("Teacher");
-            foreach (var (user, url) in new[] { (student, "/Admin/ClassTable"), (student, "/Teacher/Index"), (teacher, "/Student/Progress") })
+            var nobody = new User { Client = Site.Client() };
+            foreach (var (user, url) in new[] { (student, "/Admin/ClassTable"), (student, "/Teacher/Index"), (teacher, "/Student/Progress"), (nobody, "/Admin/Index"), (nobody, "/Teacher/Index"), (nobody, "/Student/Index/1") })
             {
                 Assert.Equal("/Error/Authenticate", (await user.Client.GetAsync(url)).RequestMessage.RequestUri.AbsolutePath);
             }

@@ -23,7 +23,7 @@ namespace Test_MVC.Controllers
         public ActionResult Index()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -33,7 +33,7 @@ namespace Test_MVC.Controllers
         public ActionResult Comments()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -43,7 +43,7 @@ namespace Test_MVC.Controllers
         public ActionResult Replies(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -56,7 +56,7 @@ namespace Test_MVC.Controllers
         public ActionResult TeacherTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -67,7 +67,7 @@ namespace Test_MVC.Controllers
         public ActionResult StudentTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -78,7 +78,7 @@ namespace Test_MVC.Controllers
         public ActionResult ParentTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -89,7 +89,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteClass(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -101,7 +101,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteComment(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -113,7 +113,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteReply(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -126,7 +126,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteStudent(int id, int stc)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -140,7 +140,7 @@ namespace Test_MVC.Controllers
         public ActionResult Students(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -152,7 +152,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteStudentTeacherClass(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -164,7 +164,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteUser(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -176,7 +176,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteSubject(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -190,7 +190,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteChapter(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -204,7 +204,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteMainTopic(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -218,7 +218,7 @@ namespace Test_MVC.Controllers
         public ActionResult DeleteLecture(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -323,7 +323,7 @@ namespace Test_MVC.Controllers
         public ActionResult Display()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -335,7 +335,7 @@ namespace Test_MVC.Controllers
         public ActionResult Users()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -347,7 +347,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -361,7 +361,7 @@ namespace Test_MVC.Controllers
         public ActionResult Compose()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -372,7 +372,7 @@ namespace Test_MVC.Controllers
         public ActionResult MailBox()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -384,7 +384,7 @@ namespace Test_MVC.Controllers
         public ActionResult ReadMail()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -396,7 +396,7 @@ namespace Test_MVC.Controllers
         public ActionResult ClassTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -407,7 +407,7 @@ namespace Test_MVC.Controllers
         public ActionResult SubjectTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -418,7 +418,7 @@ namespace Test_MVC.Controllers
         public ActionResult ChapterTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -429,7 +429,7 @@ namespace Test_MVC.Controllers
         public ActionResult MainTopicTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -440,7 +440,7 @@ namespace Test_MVC.Controllers
         public ActionResult LectureTable()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -451,7 +451,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddClass()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -462,7 +462,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddSubject()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -473,7 +473,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddChapter()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -484,7 +484,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddMainTopic()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -495,7 +495,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddLecture()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -506,7 +506,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddQuiz()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -517,7 +517,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddQuestions()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -530,7 +530,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Class(string Class, string Description)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -542,7 +542,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Subject(string Class, string Subject, string Description)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -569,7 +569,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Chapter(string Class, string Subject, string Chapter, string Description,int chapterNo)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -663,7 +663,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Lecture(string Class, string SubjectName, string ChapterName, string MainTopicName, string Name, string Description)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -697,7 +697,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_MainTopic(string Class, string SubjectName, string ChapterName, string MainTopicName, string Description)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -726,7 +726,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Quiz()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -738,7 +738,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Questions(int MainTopic_Id, string[] Statement, string[] Option_A, string[] Option_B, string[] Option_C, string[] Option_D, string[] Correct)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -758,7 +758,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateClass(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -770,7 +770,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateSubject(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -782,7 +782,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateChapter(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -794,7 +794,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateMainTopic(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -806,7 +806,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateLecture(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -818,7 +818,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateQuiz()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -830,7 +830,7 @@ namespace Test_MVC.Controllers
         public ActionResult UpdateQuestion(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -845,7 +845,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_StudentTeacherClass()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -857,7 +857,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Parent(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -868,7 +868,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Class(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -880,7 +880,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Subject(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -892,7 +892,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Chapter(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -904,7 +904,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_MainTopic(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -916,7 +916,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Lecture(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -928,7 +928,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Quiz()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -940,7 +940,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Question(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -952,7 +952,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Teacher(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -963,7 +963,7 @@ namespace Test_MVC.Controllers
         public ActionResult Detail_Of_Student(int id)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -976,7 +976,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Class(Class obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -988,7 +988,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Subject(Subject obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -1000,7 +1000,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Chapter(Chapter obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -1012,7 +1012,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_MainTopic(MainTopic obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -1024,7 +1024,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Lecture(Lecture obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -1036,7 +1036,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Quiz()
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -1048,7 +1048,7 @@ namespace Test_MVC.Controllers
         public ActionResult Update_Question(Quiz obj)
         {
             UserProfile UP = (UserProfile)(Session["user"]);
-            if (UP.Type != "Admin")
+            if (UP == null || UP.Type != "Admin")
             {
                 return RedirectToAction("Authenticate", "Error");
             }

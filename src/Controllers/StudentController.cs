@@ -20,7 +20,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Teacher")
+            if (uc == null || uc.Type != "Teacher")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -33,7 +33,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -69,7 +69,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -80,7 +80,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -101,7 +101,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -112,7 +112,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -153,7 +153,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -188,7 +188,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -200,7 +200,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -211,7 +211,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }
@@ -221,7 +221,7 @@ namespace Test_MVC.Controllers
         {
             UserProfile uc = (UserProfile)Session["user"];
 
-            if (uc.Type != "Student")
+            if (uc == null || uc.Type != "Student")
             {
                 return RedirectToAction("Authenticate", "Error");
             }

@@ -126,7 +126,7 @@ namespace Test_MVC.Controllers
         public ActionResult Add_Lecture(String Class, String SubjectName, String ChapterName, String MainTopicName, String Name, String Description)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             // Get Class Id
@@ -170,7 +170,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddClassQuiz(int id, string[] QuestionNo, string[] Option_A, string[] Option_B, string[] Option_C, string[] Option_D, string[] Correct)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             int n = QuestionNo.Count();
@@ -261,7 +261,7 @@ namespace Test_MVC.Controllers
 
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             Comment c = new Comment();
@@ -294,7 +294,7 @@ namespace Test_MVC.Controllers
         public ActionResult Lecture(int id)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View(adrepo.getLectureDetail(id));
@@ -326,7 +326,7 @@ namespace Test_MVC.Controllers
 
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
 
@@ -356,7 +356,7 @@ namespace Test_MVC.Controllers
         public ActionResult Index(int id = 9)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             id = (int)Session["Id"];
@@ -367,7 +367,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddLecture()
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View();
@@ -377,7 +377,7 @@ namespace Test_MVC.Controllers
         public ActionResult shak(int id = 9)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
 
@@ -393,7 +393,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddSTC(String Class, String Subject)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             int id = (int)Session["Id"];
@@ -421,7 +421,7 @@ namespace Test_MVC.Controllers
         public ActionResult getTopic(int id, int mainId)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             MainTopic main = adrepo.getMainTopicDetail(mainId);
@@ -441,7 +441,7 @@ namespace Test_MVC.Controllers
         public ActionResult Topic(int id)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View(adrepo.getMainTopicDetail(id));
@@ -449,7 +449,7 @@ namespace Test_MVC.Controllers
         public ActionResult Class(int id)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View(adrepo.getSubjectClassDetail(id));
@@ -458,7 +458,7 @@ namespace Test_MVC.Controllers
         public ActionResult SelectChapters(int id)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View(adrepo.getSubjectClassDetail(id));
@@ -524,7 +524,7 @@ namespace Test_MVC.Controllers
         public ActionResult SelectQuestions(int id, string[] chapter)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             List<Quiz> finalList = new List<Quiz>();
@@ -618,7 +618,7 @@ namespace Test_MVC.Controllers
         public ActionResult AddQuestions(int id)
         {
             UserProfile u = (UserProfile)Session["user"];
-            if (u.Type != "Teacher")
+            if (u == null || u.Type != "Teacher")
             { return RedirectToAction("Authenticate", "Error"); }
 
             return View(adrepo.getSubjectClassDetail(id));
