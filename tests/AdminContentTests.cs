@@ -27,6 +27,13 @@ namespace Test_MVC.Tests
             await c.Post("/Admin/Add_Chapter", ("Class", second), ("Subject", t.Subject), ("Chapter", chapter), ("Description", "second"), ("chapterNo", "1"));
             Assert.Contains(chapter, await c.Get("/Admin/Detail_Of_Subject/" + Site.Link(secondClass, "Detail_Of_Subject/")));
             Assert.DoesNotContain(chapter, await c.Get("/Admin/Detail_Of_Subject/" + t.SubjectId));
+
+            // A later chapter whose name is part of the first one's gets its own main topic and lecture.
+            string part = t.Chapter.Substring(0, 11), lecture = Site.Unique("Lecture");
+            await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", part), ("Description", "d"), ("chapterNo", "2"));
+            var form = new[] { ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", part), ("MainTopicName", Site.Unique("Topic")), ("Description", "d") };
+            Assert.NotEqual("/Admin/Detail_Of_Chapter/" + t.ChapterId, (await c.Post("/Admin/Add_MainTopic", form)).Path);
+            Assert.Contains(lecture, (await c.Post("/Admin/Add_Lecture", form.Append(("Name", lecture)).ToArray())).Page);
         }
 
         [Fact]
@@ -34,16 +41,31 @@ namespace Test_MVC.Tests
         {
             var admin = await Site.Admin();
             var t = await Site.Tree(admin);
+            var c = admin.Client;
             foreach (var taken in new[] { true, false })
             {
                 string suffix = taken ? "" : "x";
-                var c = admin.Client;
                 Assert.Equal(taken ? "true" : "false", (await c.Post("/Admin/CheckClassName", ("Name", t.Class + suffix))).Page);
                 Assert.Equal(taken ? "true" : "false", (await c.Post("/Admin/CheckSubjectName", ("Subject", t.Subject + suffix), ("Class_Name", t.Class))).Page);
                 Assert.Equal(taken ? "true" : "false", (await c.Post("/Admin/CheckChapterName", ("Name", t.Chapter + suffix), ("Subject_Name", t.Subject), ("Class_Name", t.Class))).Page);
                 Assert.Equal(taken ? "true" : "false", (await c.Post("/Admin/CheckMainTopicName", ("Name", t.Topic + suffix), ("Chapter_Name", t.Chapter), ("Subject_Name", t.Subject), ("Class_Name", t.Class))).Page);
                 Assert.Equal(taken ? "true" : "false", (await c.Post("/Admin/CheckLectureName", ("Name", t.Lecture + suffix), ("MainTopic_Name", t.Topic), ("Chapter_Name", t.Chapter), ("Subject_Name", t.Subject), ("Class_Name", t.Class))).Page);
             }
+
+            // Chapters, then main topics, are added until a main topic has the id of a chapter of the subject: a lecture
+            // checked under a main topic name that the chapter lacks is not looked for in that main topic.
+            string chapter = t.Chapter, topic = null, lecture = Site.Unique("Lecture");
+            int id = t.ChapterId;
+            for (; id <= t.TopicId; id++)
+            {
+                await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", chapter = Site.Unique("Chapter")), ("Description", "d"), ("chapterNo", "2"));
+            }
+            for (int next = t.TopicId + 1; next <= id; next++)
+            {
+                await c.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", chapter), ("MainTopicName", topic = Site.Unique("Topic")), ("Description", "d"));
+            }
+            await c.Post("/Admin/Add_Lecture", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", chapter), ("MainTopicName", topic), ("Name", lecture), ("Description", "d"));
+            Assert.Equal("false", (await c.Post("/Admin/CheckLectureName", ("Name", lecture), ("MainTopic_Name", "none"), ("Chapter_Name", chapter), ("Subject_Name", t.Subject), ("Class_Name", t.Class))).Page);
         }
 
         [Fact]
@@ -56,6 +78,16 @@ namespace Test_MVC.Tests
             var chapters = await admin.Client.Json("/Admin/getChapterName", "html", ("Name", t.Class), ("ID", t.SubjectId.ToString()));
             Assert.Contains("MainTopicSelect(" + t.ChapterId + ")\">" + t.Chapter + "<", chapters);
             Assert.Contains("<option>" + t.Topic + "</option>", await admin.Client.Json("/Admin/getMainTopic", "html", ("ID", t.ChapterId.ToString())));
+
+            // Names with markup come back as text.
+            var c = admin.Client;
+            string name = Site.Unique("Grade <5> & "), text = ">" + System.Net.WebUtility.HtmlEncode(name) + "<";
+            await c.Post("/Admin/Add_Subject", ("Class", t.Class), ("Subject", name), ("Description", "d"));
+            await c.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", name), ("Description", "d"), ("chapterNo", "2"));
+            int chapter = Site.Id((await c.Post("/Admin/Add_MainTopic", ("Class", t.Class), ("SubjectName", t.Subject), ("ChapterName", name), ("MainTopicName", name), ("Description", "d"))).Path);
+            Assert.Contains(text, await c.Json("/Admin/getSubjectName", "html", ("Name", t.Class)));
+            Assert.Contains(text, await c.Json("/Admin/getChapterName", "html", ("Name", t.Class), ("ID", t.SubjectId.ToString())));
+            Assert.Contains(text, await c.Json("/Admin/getMainTopic", "html", ("ID", chapter.ToString())));
         }
 
         [Fact]

@@ -285,7 +285,7 @@ namespace Test_MVC.Controllers
             string data = "<select id=\"SubjectSelector\"name=\"SubjectName\" >";
             foreach (Subject sub in list)
             {
-                data += "<option onclick=\"ChapterSelect(" + sub.SubjectId + ")\">" + sub.Name + "</option>";
+                data += "<option onclick=\"ChapterSelect(" + sub.SubjectId + ")\">" + HttpUtility.HtmlEncode(sub.Name) + "</option>";
             }
             data += "</select>";
             return Json(new { html = data });
@@ -299,7 +299,7 @@ namespace Test_MVC.Controllers
             string data = "<select id=\"ChapterSelector\"name=\"ChapterName\" >";
             foreach (Chapter ch in list.Chapter)
             {
-                data += "<option onclick=\"MainTopicSelect(" + ch.ChapterId + ")\">" + ch.Name + "</option>";
+                data += "<option onclick=\"MainTopicSelect(" + ch.ChapterId + ")\">" + HttpUtility.HtmlEncode(ch.Name) + "</option>";
             }
             data += "</select>";
             return Json(new { html = data });
@@ -311,7 +311,7 @@ namespace Test_MVC.Controllers
             string data = "<select id=\"MainTopicSelector\"name=\"MainTopicName\" >";
             foreach (MainTopic m in list.MainTopic)
             {
-                data += "<option>" + m.Name + "</option>";
+                data += "<option>" + HttpUtility.HtmlEncode(m.Name) + "</option>";
             }
             data += "</select>";
             return Json(new { html = data });
@@ -614,7 +614,7 @@ namespace Test_MVC.Controllers
             foreach (Chapter c in list)
             {
                 string s = c.Name.ToLower();
-                if (s.Contains(Name))
+                if (s == Name)
                     return c.MainTopic.ToList();
             }
             return null;
@@ -627,7 +627,7 @@ namespace Test_MVC.Controllers
             foreach (Chapter c in list)
             {
                 string s = c.Name.ToLower();
-                if (s.Contains(Name))
+                if (s == Name)
                     return c.ChapterId;
             }
             return 0;
@@ -640,7 +640,7 @@ namespace Test_MVC.Controllers
             foreach (MainTopic c in list)
             {
                 string s = c.Name.ToLower();
-                if (s.Contains(Name))
+                if (s == Name)
                     return c.Lecture.ToList();
             }
             return null;

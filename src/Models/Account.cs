@@ -46,7 +46,7 @@ namespace Test_MVC.Models
                 System.Web.HttpContext.Current.Session["Id"] = x.UserId;
                 System.Web.HttpContext.Current.Session["user"] = x;
             }
-            catch (Exception)
+            catch (InvalidOperationException)
             {
                 System.Web.HttpContext.Current.Session["Id"] = null;
                 System.Web.HttpContext.Current.Session["user"] = null;
@@ -59,13 +59,13 @@ namespace Test_MVC.Models
         {
             ctx.UserProfile.Add(c);
             ctx.SaveChanges();
-            return false;
+            return true;
         }
         public bool updateUser(UserProfile emp)
         {
             ctx.Entry(emp).State = EntityState.Modified;
             ctx.SaveChanges();
-            return false;
+            return true;
         }
         public UserProfile getUser(int id)
         {

@@ -89,7 +89,7 @@ namespace Test_MVC.Models
                 u = ctx.UserProfile.First(x => x.UserName == p.UserName && x.Password == p.Password);
                 HttpContext.Current.Session["Id"] = u.UserId;
             }
-            catch (Exception)
+            catch (InvalidOperationException)
             {
                 HttpContext.Current.Session["Id"] = null;
                 return 0;
@@ -158,7 +158,7 @@ namespace Test_MVC.Models
 
         public bool DeleteLecture(int id)
         {
-            Lecture subCat = ctx.Lecture.First(x => x.LectureId == id);
+            Lecture subCat = ctx.Lecture.FirstOrDefault(x => x.LectureId == id);
             if (subCat == null) { return false; }
             ctx.Lecture.Remove(subCat);
             ctx.SaveChanges();
@@ -201,6 +201,7 @@ namespace Test_MVC.Models
 
             //list of chaptsers correspoding to that subject_Class id
             List<Models.Chapter> chapters = ctx.Chapter.Where(x => x.SubjectClassId == id).ToList();
+            id = 0;
 
             //iterating over the chapters to check if chapter name matches that of required chapter's name
             foreach (Chapter c in chapters)
@@ -213,6 +214,7 @@ namespace Test_MVC.Models
                 
             }
             List<Models.MainTopic> mainTopics = ctx.MainTopic.Where(x => x.Chapter_Id == id).ToList();
+            id = 0;
             foreach (MainTopic p in mainTopics)
             {
                 if (p.Name == MainTopic_Name)
@@ -420,10 +422,11 @@ namespace Test_MVC.Models
         /*
          * Add a MainTopic to the chapter whose primary key is passed
          */
-        public bool AddMainTopic(int s1, int ClassId, string description,int MainTopicNo)
+        public bool AddMainTopic(int s1, int ClassId, string description,int MainTopicNo, string Name)
         {
             Chapter c = ctx.Chapter.First(x => x.ChapterId == s1);
             MainTopic m = new MainTopic();
+            m.Name = Name;
             m.Chapter_Id = c.ChapterId;
             m.Description = description;
             m.MainTopicNo = MainTopicNo;
@@ -461,6 +464,7 @@ namespace Test_MVC.Models
 
             //list of chaptsers correspoding to that subject_Class id
             List<Models.Chapter> chapters = ctx.Chapter.Where(x => x.SubjectClassId == id).ToList();
+            id = 0;
 
             //iterating over the chapters to check if chapter name matches that of required chapter's name
             foreach (Chapter c in chapters)
@@ -583,7 +587,7 @@ namespace Test_MVC.Models
          */
         public bool DeleteChapter(int id)
         {
-            Chapter subCat = ctx.Chapter.First(x => x.ChapterId == id);
+            Chapter subCat = ctx.Chapter.FirstOrDefault(x => x.ChapterId == id);
             if (subCat == null) { return false; }
             ctx.Chapter.Remove(subCat);
             ctx.SaveChanges();

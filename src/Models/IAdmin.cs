@@ -48,7 +48,7 @@ namespace Test_MVC.Models
         MainTopic getMainTopicDetail(int id);
         bool updateMainTopic(MainTopic emp);
         bool DeleteMainTopic(int id);
-        bool AddMainTopic(int MainTopic_Id, int ClassId, string description, int MainTopicNo);
+        bool AddMainTopic(int MainTopic_Id, int ClassId, string description, int MainTopicNo, string Name);
 
 
         //Quiz
