@@ -28,6 +28,8 @@ namespace Test_MVC.Tests
             Assert.Contains("myFunction(" + first.Id + ")", names);
             Assert.DoesNotContain(second.Name, names);
             Assert.Contains("value=\"" + first.Name + "\"", await c.Json("/Teacher/getStudent", "data", ("UserId", first.Id.ToString())));
+            Assert.Equal("/Error/Authenticate", (await first.Client.Post("/Teacher/AddSTCStudent", ("member", first.Name), ("STCID", stc))).Path);
+            Assert.Equal("0", await c.Json("/Teacher/AddSTCStudent", "flag", ("member", first.Name + "x"), ("STCID", stc)));
             Assert.Equal("1", await c.Json("/Teacher/AddSTCStudent", "flag", ("member", first.Name), ("STCID", stc)));
             Assert.Equal("2", await c.Json("/Teacher/AddSTCStudent", "flag", ("member", second.Name), ("STCID", stc)));
             Assert.DoesNotContain(first.Name, await c.Json("/Teacher/getStudentsName", "data", ("Name", "Student"), ("stcId", stc)));
@@ -55,6 +57,14 @@ namespace Test_MVC.Tests
             int lectureId = Site.Link(mine, "Teacher/Lecture/");
             Assert.Equal("my notes", await c.Json("/Teacher/getLectureDetail", "Description", ("lectId", lectureId.ToString())));
 
+            // A later chapter whose name is part of the first one's takes the lecture into its own main topic.
+            var admin = (await Site.Admin()).Client;
+            form[2] = ("ChapterName", t.Chapter.Substring(0, 11));
+            form[3] = ("MainTopicName", Site.Unique("Topic"));
+            await admin.Post("/Admin/Add_Chapter", ("Class", t.Class), ("Subject", t.Subject), ("Chapter", form[2].Item2), ("Description", "d"), ("chapterNo", "2"));
+            await admin.Post("/Admin/Add_MainTopic", form);
+            Assert.Contains(lecture, (await c.Post("/Teacher/Add_Lecture", form)).Page);
+
             (page, path) = await c.Post("/Teacher/Add_Comment/" + lectureId, ("Comment", "Read chapter two"));
             Assert.Equal("/Teacher/Topic/" + t.TopicId, path);
             page = await c.Get("/Teacher/Lecture/" + lectureId);
@@ -72,7 +82,8 @@ namespace Test_MVC.Tests
             int subClass = Site.Link(page, "Teacher/Class/");
             Assert.Contains(t.Topic, await c.Get("/Teacher/Class/" + subClass));
             var admin = (await Site.Admin()).Client;
-            string chapter = Site.Unique("Chapter");
+            // The second chapter's name holds the first one's.
+            string chapter = t.Chapter + "0";
             int second = (await Site.Chapter(admin, t, chapter, "A", "BC"))[0];
             Assert.Contains("value=\"" + chapter + "\"", await c.Get("/Teacher/SelectChapters/" + subClass));
             page = await c.Get("/Teacher/SelectQuestions/" + subClass + "?chapter=" + chapter);

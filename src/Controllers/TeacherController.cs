@@ -71,7 +71,7 @@ namespace Test_MVC.Controllers
             foreach (Chapter c in list)
             {
                 string ss = c.Name.ToLower();
-                if (ss.Contains(Name))
+                if (ss == Name)
                 {
                     return c.MainTopic.ToList();
                 }
@@ -89,7 +89,7 @@ namespace Test_MVC.Controllers
             foreach (MainTopic c in list)
             {
                 string ss = c.Name.ToLower();
-                if (ss.Contains(Name))
+                if (ss == Name)
                 {
                     return c.Lecture.ToList();
                 }
@@ -187,7 +187,7 @@ namespace Test_MVC.Controllers
             foreach (Chapter c in list)
             {
                 string ss = c.Name.ToLower();
-                if (chapName.Contains(ss) || chapName == ss)
+                if (chapName.Split(',').Contains(ss) || chapName == ss)
                 {
                     chapterId = c.ChapterId;
                     break;
@@ -402,8 +402,11 @@ namespace Test_MVC.Controllers
         }
 
 
-        public JsonResult AddSTCStudent(string member, int STCID)
+        public ActionResult AddSTCStudent(string member, int STCID)
         {
+            UserProfile u = (UserProfile)Session["user"];
+            if (u == null || u.Type != "Teacher")
+            { return RedirectToAction("Authenticate", "Error"); }
 
             int success = vasrepo.AddSTCStudents(member, STCID);
 

@@ -16,7 +16,9 @@ namespace Test_MVC.Models
         {
             var x = new STCStudents();
             x.STC_Id = stcId;
-            x.Student_Id = (from c in ctx.UserProfile where c.UserName == Name select c).First().UserId;
+            UserProfile student = (from c in ctx.UserProfile where c.UserName == Name select c).FirstOrDefault();
+            if (student == null) return 0;
+            x.Student_Id = student.UserId;
             ctx.STCStudents.Add(x);
             ctx.SaveChanges();
             return ctx.STCStudents.Where(s=>s.STC_Id==stcId).Count();
