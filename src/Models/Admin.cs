@@ -49,7 +49,6 @@ namespace Test_MVC.Models
                    c.Add(x);
                 }
             }
-            re = null;
             re = new List<UserProfile>();
             foreach (var x in c)
             {
@@ -120,8 +119,7 @@ namespace Test_MVC.Models
 
         public UserProfile getUser(int id)
         {
-            UserProfile subCat = ctx.UserProfile.First(x => x.UserId == id);
-            return subCat;
+            return ctx.UserProfile.First(x => x.UserId == id);
         }
 
         
@@ -134,20 +132,18 @@ namespace Test_MVC.Models
 
         public Lecture getLectureDetail(int id)
         {
-            Lecture subCat = ctx.Lecture.First(x => x.LectureId == id);
-            return subCat;
+            return ctx.Lecture.First(x => x.LectureId == id);
         }
 
         public List<Lecture> searchLecture(string s)
         {
-            var lecture = ctx.Class.ToList();
             List<Lecture> c = new List<Lecture>();
             return c;
         }
-        public bool AddLecture(int s1, string url, string Desc)
+        public bool AddLecture(int mainTopicId, string url, string Desc)
         {
             Lecture lecture = new Lecture();
-            lecture.MainTopic_Id = s1;
+            lecture.MainTopic_Id = mainTopicId;
             lecture.Name = url;
             lecture.Description = Desc;
             ctx.Lecture.Add(lecture);
@@ -158,9 +154,9 @@ namespace Test_MVC.Models
 
         public bool DeleteLecture(int id)
         {
-            Lecture subCat = ctx.Lecture.FirstOrDefault(x => x.LectureId == id);
-            if (subCat == null) { return false; }
-            ctx.Lecture.Remove(subCat);
+            Lecture lecture = ctx.Lecture.FirstOrDefault(x => x.LectureId == id);
+            if (lecture == null) { return false; }
+            ctx.Lecture.Remove(lecture);
             ctx.SaveChanges();
             return true;
         }
@@ -282,8 +278,8 @@ namespace Test_MVC.Models
         //Return type of this function is bool
         public bool DeleteClass(int id)
         {
-            Class subCat = ctx.Class.First(x => x.ClassId == id);
-            ctx.Class.Remove(subCat);
+            Class classToDelete = ctx.Class.First(x => x.ClassId == id);
+            ctx.Class.Remove(classToDelete);
             ctx.SaveChanges();
             return true;
         }
@@ -320,11 +316,11 @@ namespace Test_MVC.Models
         }
 
         /*
-         * Return all the Subjects in a class, where class name is passed id
+         * Return all the Subjects in a class, where class name is passed
          */
-        public List<Subject> getSubject(string id)
+        public List<Subject> getSubject(string className)
         {
-            Class classes = ctx.Class.First(x => x.Name == id);
+            Class classes = ctx.Class.First(x => x.Name == className);
 
             List<Subject> subjects = ctx.SubjectClass.Where(x => x.Class_Id == classes.ClassId).Select(x => x.Subject).ToList();
             return subjects;
@@ -333,8 +329,7 @@ namespace Test_MVC.Models
         //Return the subject corresponding to the Subject_Id
         public Subject getSubjectDetail(int id)
         {
-            Subject subCat = ctx.Subject.First(x => x.SubjectId == id);
-            return subCat;
+            return ctx.Subject.First(x => x.SubjectId == id);
         }
         //Return the Subject_Class with the sub_class_id = id
         public SubjectClass getSubjectClassDetail(int id)
@@ -354,8 +349,8 @@ namespace Test_MVC.Models
         }
         public bool DeleteSubject(int id)
         {
-            Subject subCat = ctx.Subject.First(x => x.SubjectId == id);
-            ctx.Subject.Remove(subCat);
+            Subject subject = ctx.Subject.First(x => x.SubjectId == id);
+            ctx.Subject.Remove(subject);
             ctx.SaveChanges();
             return true;
         }
@@ -365,13 +360,13 @@ namespace Test_MVC.Models
          * Returns a boolean regarding success 
          * While Adding, it will also add to SubjectClass table
          */
-        public bool AddSubject(string s1, string s2, string desc)
+        public bool AddSubject(string className, string subjectName, string desc)
         {
             SubjectClass s = new SubjectClass();
             Subject subject = new Subject();
-            subject.Name = s2;
+            subject.Name = subjectName;
             subject.Description = desc;
-            s.Class_Id = ctx.Class.First(x => x.Name == s1).ClassId;
+            s.Class_Id = ctx.Class.First(x => x.Name == className).ClassId;
             s.Subject = subject;
             ctx.Subject.Add(subject);
             ctx.SubjectClass.Add(s);
@@ -422,9 +417,9 @@ namespace Test_MVC.Models
         /*
          * Add a MainTopic to the chapter whose primary key is passed
          */
-        public bool AddMainTopic(int s1, int ClassId, string description,int MainTopicNo, string Name)
+        public bool AddMainTopic(int chapterId, int ClassId, string description,int MainTopicNo, string Name)
         {
-            Chapter c = ctx.Chapter.First(x => x.ChapterId == s1);
+            Chapter c = ctx.Chapter.First(x => x.ChapterId == chapterId);
             MainTopic m = new MainTopic();
             m.Name = Name;
             m.Chapter_Id = c.ChapterId;
@@ -560,8 +555,7 @@ namespace Test_MVC.Models
          */
         public List<Chapter> getChapter()
         {
-            IEnumerable<Chapter> subCatList = ctx.Chapter.Select(x => x);
-            return subCatList.ToList();
+            return ctx.Chapter.ToList();
         }
         /*
          * Function returns the chapter detail corresonsed to the primary key passed
@@ -569,8 +563,7 @@ namespace Test_MVC.Models
         public Chapter getChapterDetail(int id)
         {
 
-            Chapter subCat = ctx.Chapter.First(x => x.ChapterId == id);
-            return subCat;
+            return ctx.Chapter.First(x => x.ChapterId == id);
         }
         /*
          * Update the chapter like the database
@@ -587,18 +580,18 @@ namespace Test_MVC.Models
          */
         public bool DeleteChapter(int id)
         {
-            Chapter subCat = ctx.Chapter.FirstOrDefault(x => x.ChapterId == id);
-            if (subCat == null) { return false; }
-            ctx.Chapter.Remove(subCat);
+            Chapter chapter = ctx.Chapter.FirstOrDefault(x => x.ChapterId == id);
+            if (chapter == null) { return false; }
+            ctx.Chapter.Remove(chapter);
             ctx.SaveChanges();
             return true;
         }
         //Takes Class_Id, Subject_Id, ChapterName, description (of chapter) and ChapterNo
-        public bool AddChapter(int s1, int s2, string s3, string desc,int chapterNo)
+        public bool AddChapter(int classId, int subjectId, string name, string desc,int chapterNo)
         {
-            SubjectClass subjectClass = ctx.SubjectClass.First(x => x.Class_Id == s1 && x.Subject_Id == s2);
+            SubjectClass subjectClass = ctx.SubjectClass.First(x => x.Class_Id == classId && x.Subject_Id == subjectId);
             Chapter chap = new Chapter();
-            chap.Name = s3;
+            chap.Name = name;
             chap.Description = desc;
             chap.SubjectClassId = subjectClass.SubClassId;
             chap.ChapterNo = chapterNo;

@@ -36,11 +36,11 @@ namespace Test_MVC.Models
         SubjectClass getSubjectClassDetail(int id);
         //Subject
 
-        List<Subject> getSubject(string id);
+        List<Subject> getSubject(string className);
         bool updateSubject(Subject emp);
         Subject getSubjectDetail(int id);
         bool DeleteSubject(int id);
-        bool AddSubject(string s1, string s2, string desc);
+        bool AddSubject(string className, string subjectName, string desc);
 
         //MainTopic
 
@@ -48,7 +48,7 @@ namespace Test_MVC.Models
         MainTopic getMainTopicDetail(int id);
         bool updateMainTopic(MainTopic emp);
         bool DeleteMainTopic(int id);
-        bool AddMainTopic(int MainTopic_Id, int ClassId, string description, int MainTopicNo, string Name);
+        bool AddMainTopic(int chapterId, int ClassId, string description, int MainTopicNo, string Name);
 
 
         //Quiz
@@ -56,11 +56,11 @@ namespace Test_MVC.Models
         Quiz getQuestionDetail(int id);
         bool updateQuestion(Quiz emp);
         bool DeleteQuestion(int id);
-        bool AddQuiz(int s1, string[][] Questions, int QuizNo);
+        bool AddQuiz(int MainTopic_Id, string[][] Questions, int QuizNo);
 
         //Chapter
 
-        bool AddChapter(int s1, int s2, string s3, string desc, int chapterNo);
+        bool AddChapter(int classId, int subjectId, string name, string desc, int chapterNo);
         List<Chapter> getChapter();
 
         Chapter getChapterDetail(int id);
@@ -74,7 +74,7 @@ namespace Test_MVC.Models
         List<Lecture> searchLecture(string s);
 
         void ApproveLecture(int LectureId);
-        bool AddLecture(int s1, string url, string Desc);
+        bool AddLecture(int mainTopicId, string url, string Desc);
 
         //STC
         void DeleteComment(int id);

@@ -4,8 +4,8 @@ namespace Test_MVC.Models
 {
     interface IClass
     {
-        List<Subject> getSubject(string id);
-        List<UserProfile> getStudentsName(string id,int stcId);
+        List<Subject> getSubject(string className);
+        List<UserProfile> getStudentsName(string name,int stcId);
         int AddSTCStudents(string Name, int stcId);
     }
     public class STC:IClass
@@ -23,15 +23,15 @@ namespace Test_MVC.Models
             ctx.SaveChanges();
             return ctx.STCStudents.Where(s=>s.STC_Id==stcId).Count();
         }
-        public List<Subject> getSubject(string id)
+        public List<Subject> getSubject(string className)
         {
-            var classes = (from x in ctx.Class where x.Name == id select x).First();
+            var classes = (from x in ctx.Class where x.Name == className select x).First();
             
             List<Subject> x2 = (from x in ctx.SubjectClass where x.Class_Id==classes.ClassId select x.Subject).ToList();
             return x2;
         }
 
-        public List<UserProfile> getStudentsName(string id, int stcId)
+        public List<UserProfile> getStudentsName(string name, int stcId)
         {
             var x =(from s in ctx.UserProfile where s.Type=="Student" select s).ToList();
             List<UserProfile> Match = new List<UserProfile>();
@@ -52,12 +52,11 @@ namespace Test_MVC.Models
                     Match.Add(i);
                 }
             }
-            x = null;
             x = new List<UserProfile>();
             foreach (var i in Match)
             {
                 var t=i.UserName.ToLower();
-                var p = id.ToLower();
+                var p = name.ToLower();
                 if( t.Contains(p))
                 {
                     x.Add(i);
