@@ -231,8 +231,7 @@ namespace Test_MVC.Controllers
 
         public JsonResult CheckClassName(string Name)
         {
-            string sname = Name;
-            var check = vasrepo.checkClassAvailability(sname);
+            var check = vasrepo.checkClassAvailability(Name);
             if (check)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
@@ -241,8 +240,7 @@ namespace Test_MVC.Controllers
 
         public JsonResult CheckSubjectName(string Subject,string Class_Name)
         {
-            string subject = Subject;
-            var check = vasrepo.checkSubjectAvailability(subject, Class_Name);
+            var check = vasrepo.checkSubjectAvailability(Subject, Class_Name);
             if (check)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
@@ -251,8 +249,7 @@ namespace Test_MVC.Controllers
 
         public JsonResult CheckChapterName(string Name,string Subject_Name,string Class_Name)
         {
-            string chapter = Name;
-            var check = vasrepo.checkChapterAvailability(chapter, Subject_Name, Class_Name);
+            var check = vasrepo.checkChapterAvailability(Name, Subject_Name, Class_Name);
             if (check)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
@@ -261,8 +258,7 @@ namespace Test_MVC.Controllers
 
         public JsonResult CheckMainTopicName(string Name,string Chapter_Name, string Subject_Name, string Class_Name)
         {
-            string main = Name;
-            var check = vasrepo.checkMainTopicAvailability(main,Chapter_Name,Subject_Name,Class_Name);
+            var check = vasrepo.checkMainTopicAvailability(Name,Chapter_Name,Subject_Name,Class_Name);
             if (check)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
@@ -271,8 +267,7 @@ namespace Test_MVC.Controllers
 
         public JsonResult CheckLectureName(string Name,string MainTopic_Name, string Chapter_Name, string Subject_Name, string Class_Name)
         {
-            string lecture = Name;
-            var check = vasrepo.checkLectureAvailability(lecture, MainTopic_Name, Chapter_Name, Subject_Name, Class_Name);
+            var check = vasrepo.checkLectureAvailability(Name, MainTopic_Name, Chapter_Name, Subject_Name, Class_Name);
             if (check)
                 return Json(true, JsonRequestBehavior.AllowGet);
             else
@@ -293,11 +288,11 @@ namespace Test_MVC.Controllers
 
         public JsonResult getChapterName(string Name,int ID)
         {
-            int clasId = getId(Name);
+            int classId = getId(Name);
             db context = new db();
-            var list = context.SubjectClass.First(x=>x.Class_Id==clasId && x.Subject_Id==ID);
+            var subjectClass = context.SubjectClass.First(x=>x.Class_Id==classId && x.Subject_Id==ID);
             string data = "<select id=\"ChapterSelector\"name=\"ChapterName\" >";
-            foreach (Chapter ch in list.Chapter)
+            foreach (Chapter ch in subjectClass.Chapter)
             {
                 data += "<option onclick=\"MainTopicSelect(" + ch.ChapterId + ")\">" + HttpUtility.HtmlEncode(ch.Name) + "</option>";
             }
@@ -307,9 +302,9 @@ namespace Test_MVC.Controllers
 
         public JsonResult getMainTopic(int ID)
         {
-            var list = vasrepo.getChapterDetail(ID);
+            var chapter = vasrepo.getChapterDetail(ID);
             string data = "<select id=\"MainTopicSelector\"name=\"MainTopicName\" >";
-            foreach (MainTopic m in list.MainTopic)
+            foreach (MainTopic m in chapter.MainTopic)
             {
                 data += "<option>" + HttpUtility.HtmlEncode(m.Name) + "</option>";
             }
@@ -552,14 +547,14 @@ namespace Test_MVC.Controllers
             return RedirectToAction("Detail_Of_Class/" + new db().Class.First(x => x.Name == Class).ClassId);
         }
 
-        public static int getSubID(int cl, string c)
+        public static int getSubID(int classId, string name)
         {
             db context = new db();
-            var list = context.Subject.Where(x=>x.Name==c).ToList();
+            var list = context.Subject.Where(x=>x.Name==name).ToList();
             foreach (Subject v in list)
             {
                 
-                SubjectClass s = context.SubjectClass.FirstOrDefault(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                SubjectClass s = context.SubjectClass.FirstOrDefault(x => x.Class_Id == classId && x.Subject_Id == v.SubjectId);
                 if (s != null)
                     return v.SubjectId;
             }
@@ -574,29 +569,28 @@ namespace Test_MVC.Controllers
                 return RedirectToAction("Authenticate", "Error");
             }
 
-            int c = getId(Class);
-            int s = getSubID(c, Subject);
+            int classId = getId(Class);
+            int subjectId = getSubID(classId, Subject);
 
-            vasrepo.AddChapter(c, s, Chapter, Description,chapterNo);
+            vasrepo.AddChapter(classId, subjectId, Chapter, Description,chapterNo);
             return View();
         }
 
-        public static int getId(string c)
+        public static int getId(string name)
         {
-            var list = new db().Class.First(x => x.Name == c).ClassId;
-            return list;
+            return new db().Class.First(x => x.Name == name).ClassId;
         }
 
-        public static List<Chapter> getSubId(int cl, string c)
+        public static List<Chapter> getChapters(int classId, string subjectName)
         {
             db context = new db();
-            var list = context.Subject.Where(x => x.Name == c).ToList();
+            var list = context.Subject.Where(x => x.Name == subjectName).ToList();
             foreach (Subject v in list)
             {
                 SubjectClass s = null;
                 try
                 {
-                    s = context.SubjectClass.First(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                    s = context.SubjectClass.First(x => x.Class_Id == classId && x.Subject_Id == v.SubjectId);
                 }
                 catch (Exception)
                 {
@@ -609,7 +603,6 @@ namespace Test_MVC.Controllers
 
         public static List<MainTopic> getMainTopic(List<Chapter> list, string Name)
         {
-            db context = new db();
             Name = Name.ToLower();
             foreach (Chapter c in list)
             {
@@ -620,9 +613,8 @@ namespace Test_MVC.Controllers
             return null;
         }
 
-        public static int getMainTopicId(List<Chapter> list, string Name)
+        public static int getChapterId(List<Chapter> list, string Name)
         {
-            db context = new db();
             Name = Name.ToLower();
             foreach (Chapter c in list)
             {
@@ -635,7 +627,6 @@ namespace Test_MVC.Controllers
 
         public static List<Lecture> getLecture(List<MainTopic> list, string Name)
         {
-            db context = new db();
             Name = Name.ToLower();
             foreach (MainTopic c in list)
             {
@@ -648,7 +639,6 @@ namespace Test_MVC.Controllers
 
         public static bool getSpecificLecture(List<Lecture> list, string Name,string Description)
         {
-            db context = new db();
             Name = Name.ToLower();
             foreach (Lecture c in list)
             {
@@ -672,25 +662,25 @@ namespace Test_MVC.Controllers
 
             var context = new db();
 
-            var sublist = getSubId(ClassId, SubjectName);
+            var chapters = getChapters(ClassId, SubjectName);
 
-            var topiclist = getMainTopic(sublist, ChapterName);
+            var topiclist = getMainTopic(chapters, ChapterName);
 
             var list = getLecture(topiclist, MainTopicName);
 
-            int c = topiclist.First(x => x.Name == MainTopicName).MainTopicId;
+            int mainTopicId = topiclist.First(x => x.Name == MainTopicName).MainTopicId;
 
             if (!getSpecificLecture(list, Name, Description))
             {
                 Lecture l = new Lecture();
                 l.Name = Name;
                 l.Description = Description;
-                l.MainTopic_Id = c;
+                l.MainTopic_Id = mainTopicId;
                 l.LectureNo = 1;
                 context.Lecture.Add(l);
                 context.SaveChanges();
             }
-            return RedirectToAction("Detail_Of_MainTopic/" + c);
+            return RedirectToAction("Detail_Of_MainTopic/" + mainTopicId);
         }
 
         [HttpPost]
@@ -706,21 +696,21 @@ namespace Test_MVC.Controllers
 
             var context = new db();
 
-            var sublist = getSubId(ClassId, SubjectName);
+            var chapters = getChapters(ClassId, SubjectName);
 
-            int c = getMainTopicId(sublist, ChapterName);
+            int chapterId = getChapterId(chapters, ChapterName);
 
-            if (c != 0)
+            if (chapterId != 0)
             {
                 MainTopic m = new MainTopic();
                 m.Name = MainTopicName;
                 m.Description = Description;
-                m.Chapter_Id = c;
+                m.Chapter_Id = chapterId;
                 m.MainTopicNo = 1;
                 context.MainTopic.Add(m);
                 context.SaveChanges();
             }
-            return RedirectToAction("Detail_Of_Chapter/" + c);
+            return RedirectToAction("Detail_Of_Chapter/" + chapterId);
         }
 
         public ActionResult Add_Quiz()

@@ -35,11 +35,11 @@ namespace Test_MVC.Controllers
         }
 
 
-        public static List<Chapter> getSubId(int cl, string c)
+        public static List<Chapter> getChapters(int classId, string subjectName)
         {
             db d = new db();
 
-            List<Subject> Sub = d.Subject.Where(x => x.Name == c).ToList();
+            List<Subject> Sub = d.Subject.Where(x => x.Name == subjectName).ToList();
 
 
             SubjectClass sc = null;
@@ -49,9 +49,9 @@ namespace Test_MVC.Controllers
             {
                 try
                 {
-                    sc = d.SubjectClass.First(x => x.Class_Id == cl && x.Subject_Id == v.SubjectId);
+                    sc = d.SubjectClass.First(x => x.Class_Id == classId && x.Subject_Id == v.SubjectId);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
                 if (sc != null) return sc.Chapter.ToList();
@@ -64,8 +64,6 @@ namespace Test_MVC.Controllers
 
         public static List<MainTopic> getMainTopic(List<Chapter> list, string Name)
         {
-            db d = new db();
-
             Name = Name.ToLower();
 
             foreach (Chapter c in list)
@@ -82,8 +80,6 @@ namespace Test_MVC.Controllers
 
         public static List<Lecture> getLecture(List<MainTopic> list, string Name)
         {
-            db d = new db();
-
             Name = Name.ToLower();
 
             foreach (MainTopic c in list)
@@ -101,8 +97,6 @@ namespace Test_MVC.Controllers
 
         public static bool getSpecificLecture(List<Lecture> list, string Name, string Description, int id)
         {
-            db d = new db();
-
             Name = Name.ToLower();
 
             foreach (Lecture c in list)
@@ -130,23 +124,23 @@ namespace Test_MVC.Controllers
             { return RedirectToAction("Authenticate", "Error"); }
 
             // Get Class Id
-            int cl_id = getId(Class);
+            int classId = getId(Class);
 
 
 
             // Int Ids
             db d = new db();
-            List<Chapter> List = getSubId(cl_id, SubjectName);
-            List<MainTopic> List2 = getMainTopic(List, ChapterName);
+            List<Chapter> chapters = getChapters(classId, SubjectName);
+            List<MainTopic> mainTopics = getMainTopic(chapters, ChapterName);
             int Id = (int)Session["Id"];
 
            
-            List<Lecture> List3 = getLecture(List2, MainTopicName);
+            List<Lecture> lectures = getLecture(mainTopics, MainTopicName);
           
-            int ID_of_MainTopic = List2.First(x => x.Name == MainTopicName).MainTopicId;
+            int ID_of_MainTopic = mainTopics.First(x => x.Name == MainTopicName).MainTopicId;
 
             // if lecture exist dont add it.
-            if (!getSpecificLecture(List3, Name, Description, Id))
+            if (!getSpecificLecture(lectures, Name, Description, Id))
             {
 
                 Lecture l = new Lecture();
@@ -232,16 +226,8 @@ namespace Test_MVC.Controllers
 
             d.SaveChanges();
 
-            List<Quiz> listQuiz = new List<Quiz>();
-
-
-            foreach (Quiz obj in QuizList)
+            foreach (Quiz q in QuizList)
             {
-
-                Quiz q = obj;
-
-
-
                 ClassQuiz cq = new ClassQuiz();
                 cq.StudentTeacherClass_Id = stc.StudentTeacherClassId;
                 cq.Quiz_No = 1;
@@ -549,17 +535,14 @@ namespace Test_MVC.Controllers
                     }
                 }
 
-                List<Quiz> quizList = new List<Quiz>();
-
-
-                List<int> ranNumbers = new List<int>(); ;
+                List<int> ranNumbers = new List<int>();
 
                 int chapters = SelectedChapters.Count();
 
 
                 for (int i = 0; i < (40 / chapters) + 1; i++)
                 {
-                    int var = i;
+                    int before = i;
 
                     int ran_int = ran.Next(60 - i);
 
@@ -572,7 +555,7 @@ namespace Test_MVC.Controllers
                         }
                     }
 
-                    if (var == i && ran_int != 0)
+                    if (before == i && ran_int != 0)
                         ranNumbers.Add(ran_int);
                 }
 
@@ -600,18 +583,17 @@ namespace Test_MVC.Controllers
 
 
             }
-            catch (Exception e) { }
+            catch (Exception) { }
 
 
-            List<Quiz> list = finalList;
-            int[] quizId = new int[Math.Min(5, list.Count())];
+            int[] quizId = new int[Math.Min(5, finalList.Count())];
 
             for (int i = 0; i < quizId.Count(); i++)
             {
-                quizId[i] = list[i].QuestionId;
+                quizId[i] = finalList[i].QuestionId;
             }
 
-            ViewBag.qList = list;
+            ViewBag.qList = finalList;
             Session["quiz"] = quizId;
 
             return View();
