@@ -71,9 +71,7 @@ namespace Test_MVC.Controllers
             List<Lecture> resultLecture = new List<Lecture>();
             foreach (Lecture item in allLecture)
             {
-                string x;
-               
-                x = item.Description.ToLower();
+                string x = item.Description.ToLower();
                 if (x.Contains(Search))
                 {
                     resultLecture.Add(item);

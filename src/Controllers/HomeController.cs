@@ -44,8 +44,7 @@ namespace Test_MVC.Controllers
         }
         public ActionResult Profile(int id)
         {
-            Admin Obj = new Admin();
-            return View(Obj.getUser(id));
+            return View(new Admin().getUser(id));
         }
 
         public ActionResult View1()

@@ -44,14 +44,12 @@ namespace Test_MVC.Controllers
 
         public ActionResult Result(int id)
         {
-            db d = new db();
             Session["ChildId"] = id;
             return View();
         }
 
         public ActionResult IndividualResult(int id)
         {
-            db d = new db();
             Session["ChildId"] = id;
             return View();
         }

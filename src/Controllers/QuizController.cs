@@ -38,7 +38,7 @@ namespace Test_MVC.Controllers
                 }
                 resultList.Add(q);
             }
-            double result = (double)((double) count / (double)arr.Count())*100;
+            double result = (double)count / arr.Count() * 100;
             Session["result"] = result;
             Session["userAns"] = ansArray;
             Session["resultList"] = resultList;
@@ -70,7 +70,7 @@ namespace Test_MVC.Controllers
             try
             {
             SubjectClass sc = adrepo.getSubjectClassDetail(id);
-            db l = new db();
+            db d = new db();
             List<Chapter> chapterList = new List<Chapter>();
             foreach (String item in chapter)
             {
@@ -83,7 +83,7 @@ namespace Test_MVC.Controllers
                 }
             }
             {
-                List<Int32> lst = new List<Int32>();
+                List<int> lst = new List<int>();
 
                 for (int x = 0; x < 40 / chapterList.Count() + 1; x++)
                 {
@@ -111,11 +111,10 @@ namespace Test_MVC.Controllers
                     List<MainTopic> listMT = ch.MainTopic.ToList();
                     foreach (MainTopic obj in listMT)
                     {
-                        List<Quiz> listQZ = l.Quiz.Where(x => x.MainTopic_Id == obj.MainTopicId).ToList();
+                        List<Quiz> listQZ = d.Quiz.Where(x => x.MainTopic_Id == obj.MainTopicId).ToList();
                         bigList.Add(listQZ);
                     }
                 }
-                 quizList = new List<Quiz>();
                 for (int q = 0; q < lst.Count(); q++)
                 {
                     for (int w = 0; w < bigList.Count(); w++)
@@ -131,12 +130,11 @@ namespace Test_MVC.Controllers
                 
             }
             int[] arr = new int[Math.Min(5, quizList.Count())];
-            List<Quiz> qList = quizList;
             for (int x = 0; x < arr.Count(); x++)
             {
-                arr[x] = qList[x].QuestionId;
+                arr[x] = quizList[x].QuestionId;
             }
-            ViewBag.qList = qList;
+            ViewBag.qList = quizList;
             Session["quiz"] = arr;
             return View();
         }

@@ -37,18 +37,15 @@ namespace Test_MVC.Controllers
             {
                 return RedirectToAction("Authenticate", "Error");
             }
-            string COmment = Request["Comment"];
-            int Lecture = id;
-            int User = (int)HttpContext.Session["Id"];
             Comment comment = new Comment()
             {
-                Comment1 = COmment,
-                Lecture_Id = Lecture,
-                User_Id = User,
+                Comment1 = Request["Comment"],
+                Lecture_Id = id,
+                User_Id = (int)HttpContext.Session["Id"],
                 When = System.DateTime.Now
             };
             (new db() { Comment = { comment } }).SaveChanges();
-            return RedirectToAction("Topic/" + adrepo.getLectureDetail(Lecture).MainTopic_Id);
+            return RedirectToAction("Topic/" + adrepo.getLectureDetail(id).MainTopic_Id);
         }
 
         public JsonResult SubmitReply(int id, string Name)
@@ -134,8 +131,7 @@ namespace Test_MVC.Controllers
                 }
                 l.Add(q);
             }
-            double r = result;
-            r = ((r / array.Count()) * 100);
+            double r = (double)result / array.Count() * 100;
             Session["result"] = r;
             Session["userAns"] = answer;
             Session["resultList"] = l;
@@ -161,9 +157,9 @@ namespace Test_MVC.Controllers
             try
             {
 
-                StudentTeacherClass sTC = (d.StudentTeacherClass.First(x => x.StudentTeacherClassId == id));
+                StudentTeacherClass stc = d.StudentTeacherClass.First(x => x.StudentTeacherClassId == id);
 
-                List<ClassQuiz> cq = sTC.ClassQuiz.Where(x => x.Quiz_No == 1).ToList();
+                List<ClassQuiz> cq = stc.ClassQuiz.Where(x => x.Quiz_No == 1).ToList();
                 List<Quiz> l = new List<Quiz>();
                 foreach (var item in cq)
                 {
